@@ -1,0 +1,188 @@
+// Village hero jobs (issue 7): summon, auto-evolution and the new-hero popup, auto-spawn, auto-ruby, the hero-count label,
+// and the village heroes wandering inside the walls; with the rules they rest on.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class HeroTests
+{
+	// The prefs are an earlier session's save: the game is relaunched on them, then the guest start goes to the Village.
+	static HeroManager Village(params string[] prefs)
+	{
+		Harness.Start();
+		for (int i = 0; i < prefs.Length; i += 2) StatController.instance.SetPrefs(prefs[i], int.Parse(prefs[i + 1]));
+		Harness.Restart();
+		Harness.GoVillage();
+		return GameObject.Find("HeroManager").GetComponent<HeroManager>();
+	}
+
+	static string Run(string line) { return Harness.Run(line); }
+	static string Pref(string key) { return Harness.Run("prefs " + key); }
+	static int Heroes(int tier) { return GameObject.FindGameObjectsWithTag("hero" + tier).Length; }
+	static string SpawnBank() { return GameObject.Find("spawnNowAvailibleNumLabel").GetComponent<UILabel>().text; }
+
+	[Fact]
+	public void SummonAHero()
+	{
+		HeroManager heroes = Village();
+		Assert.Equal(2, Heroes(1));
+		Assert.Equal("2/10", heroes.heroCountLabel.text);
+		Assert.Equal("5", SpawnBank());
+		Run("click HeroSpawnManager HeroSpawnAction");
+		Assert.Equal(3, Heroes(1));
+		Assert.Equal("3", Pref("LevelHero1"));
+		Assert.Equal("3/10", heroes.heroCountLabel.text);
+		Assert.Equal("4", SpawnBank());
+		Assert.Equal("1", Pref("spawnNowAchiv"));
+	}
+
+	[Fact]
+	public void SavedHeroesArePlacedByTier()
+	{
+		HeroManager heroes = Village("LevelHero1", "1", "LevelHero3", "2", "ClearHeroLevel", "3");
+		Assert.Equal(1, Heroes(1));
+		Assert.Equal(2, Heroes(3));
+		Assert.Equal(3, heroes.heroAmountNow);
+		Assert.Equal(30, heroes.limitHeroNum);
+	}
+
+	[Fact]
+	public void AtTheCapTheHeroFullNoticeShowsInstead()
+	{
+		Village("LevelHero1", "10");
+		Run("click HeroSpawnManager HeroSpawnAction");
+		Assert.True(GameObject.Find("fullHeroMentLabel") != null);
+		Assert.Equal("10", Pref("LevelHero1"));
+		Assert.Equal("5", SpawnBank());
+		Assert.Equal("0", Pref("spawnNowAchiv"));
+	}
+
+	[Fact]
+	public void AnEmptyBankSummonsNothingUntilTheCooldownRefillsIt()
+	{
+		Village("spawnNowNumSaved", "0");
+		Run("click HeroSpawnManager HeroSpawnAction");
+		Assert.Equal("2", Pref("LevelHero1"));
+		Assert.Equal("0", Pref("spawnNowAchiv"));
+		Run("wait 5");
+		Assert.Equal("1", SpawnBank());
+		Run("click HeroSpawnManager HeroSpawnAction");
+		Assert.Equal("3", Pref("LevelHero1"));
+		Assert.Equal("0", SpawnBank());
+	}
+
+	[Fact]
+	public void AutoEvolutionMakesANewHeroAndOpensThePopup()
+	{
+		HeroManager heroes = Village("itemActivation_autoevolution", "1", "item_autoevolution", "1");
+		Run("wait 10");
+		Assert.Equal(0, Heroes(1));
+		Assert.Equal(1, Heroes(2));
+		Assert.Equal("0", Pref("LevelHero1"));
+		Assert.Equal("1", Pref("LevelHero2"));
+		Assert.Equal("2", Pref("ClearHeroLevel"));
+		Assert.Equal("1", Pref("UpgradeLevelHero2"));
+		Assert.Equal(2, HeroInfoManager.Instance.heroesGetNum);
+		Assert.Equal("1", Pref("evolutionNowAchiv"));
+		Assert.Equal("1/10", heroes.heroCountLabel.text);
+		Assert.True(EngineHost.FindAny("NewHeroPopUp").activeSelf);
+		// Any popup opening closes it.
+		Run("click NavigationManager ItemsPopOpen");
+		Assert.False(EngineHost.FindAny("NewHeroPopUp").activeSelf);
+	}
+
+	[Fact]
+	public void EvolutionKeepsAnOddHeroAndAKnownTierOpensNoPopup()
+	{
+		HeroManager heroes = Village("itemActivation_autoevolution", "1", "item_autoevolution", "1", "LevelHero1", "3",
+			"ClearHeroLevel", "3");
+		Run("wait 10");
+		Assert.Equal(1, Heroes(1));
+		Assert.Equal(1, Heroes(2));
+		Assert.Equal("1", Pref("LevelHero1"));
+		Assert.Equal("1", Pref("LevelHero2"));
+		Assert.Equal("3", Pref("ClearHeroLevel"));
+		Assert.Equal(2, heroes.heroAmountNow);
+		Assert.False(EngineHost.FindAny("NewHeroPopUp").activeSelf);
+	}
+
+	[Fact]
+	public void ABlockedTierIsSkippedAndTheToggleStopsEvolution()
+	{
+		Village("itemActivation_autoevolution", "1", "item_autoevolution", "1", "LevelHero2", "2", "ClearHeroLevel", "2",
+			"DontEvoHero1", "1");
+		Run("wait 10");
+		Assert.Equal("2", Pref("LevelHero1"));
+		Assert.Equal("1", Pref("LevelHero3"));
+		Assert.Equal("3", Pref("ClearHeroLevel"));
+		Run("click ItemUpgradeManager AutoEvolutionOnOff");
+		Assert.Equal("0", Pref("itemOnOff_autoevolution"));
+		StatController.instance.SetPrefs("DontEvoHero1", 0);
+		Run("wait 10");
+		Assert.Equal("2", Pref("LevelHero1"));
+	}
+
+	[Fact]
+	public void AutoSpawnAddsHeroesUntilSwitchedOff()
+	{
+		Village("itemActivation_autospawn", "1", "item_autospawn", "1");
+		Run("wait 10");
+		Assert.Equal("3", Pref("LevelHero1"));
+		Assert.Equal(3, Heroes(1));
+		Assert.Equal("0", Pref("spawnNowAchiv"));
+		Run("click ItemUpgradeManager AutoSpawnOnOff");
+		Assert.Equal("0", Pref("itemOnOff_autospawn"));
+		Run("wait 10");
+		Assert.Equal("3", Pref("LevelHero1"));
+	}
+
+	[Fact]
+	public void AutoSpawnStopsAtTheCap()
+	{
+		Village("itemActivation_autospawn", "1", "item_autospawn", "1", "LevelHero1", "10");
+		Run("wait 10");
+		Assert.Equal("10", Pref("LevelHero1"));
+	}
+
+	[Fact]
+	public void TheAutoRubyRewardGivesRubiesAndAStone()
+	{
+		Village("itemActivation_autoruby", "1", "item_autoruby", "1");
+		Run("wait 30");
+		Run("tap autoRubyReward(Clone)");
+		Run("wait 1");
+		int rubies = int.Parse(Pref("SavedRuby"));
+		Assert.InRange(rubies, 4003, 4004);
+		Assert.Equal("501", Pref("SavedStone"));
+		Assert.Null(GameObject.FindWithTag("reward_ruby"));
+	}
+
+	[Fact]
+	public void TheCountLabelFollowsAnAmountPurchase()
+	{
+		HeroManager heroes = Village();
+		Run("click NavigationManager ItemsPopOpen");
+		Run("click itemList_amount PurchseItem");
+		Assert.Equal(12, heroes.heroAmountMax);
+		Assert.Equal("2/12", heroes.heroCountLabel.text);
+	}
+
+	[Fact]
+	public void HeroesWanderOnlyWhileMoveIsOnAndWallsPushThemBack()
+	{
+		Village();
+		GameObject[] heroes = GameObject.FindGameObjectsWithTag("hero1");
+		Vector3[] before = heroes.Select(h => h.transform.position).ToArray();
+		Run("wait 5");
+		Assert.NotEqual(before, heroes.Select(h => h.transform.position).ToArray());
+		Run("click MoveManager MoveOnOff");
+		Run("wait 2");
+		before = heroes.Select(h => h.transform.position).ToArray();
+		Run("wait 5");
+		Assert.Equal(before, heroes.Select(h => h.transform.position).ToArray());
+		// A hero touching the right wall is pushed back inside.
+		heroes[0].transform.position = new Vector3(2.6f, 0, 0);
+		Run("wait 1");
+		Assert.True(heroes[0].transform.position.x < 2.3f);
+	}
+}
