@@ -11,13 +11,13 @@ public class GodManager : MonoBehaviour
 	public tk2dUIProgressBar godEnergyBar;
 	public GameObject[] godAttackEffect;       // 공격 이펙트 3종 (BattleAttackGod)
 
-	public int godMaxEnergy;
-	public int godNowEnergy;
 	public int godAttackNumFinal;              // 영웅이 받는 대미지
 	public float godSpeedNumFinal;             // 공격 주기(초)
 	public int rewardNumFinal;                 // 승리 보상 스톤
 
 	public GodBattleControl godBattleControlScript;
+	int godMaxEnergy;
+	int godNowEnergy;
 	BattleStageManager battleStageManagerScript;
 
 	void Awake()
@@ -31,7 +31,7 @@ public class GodManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Level 30 of monster 10 is the hardest; the interval shortens from 3 s to 1.55 s with level.
+	/// Level 30 of monster 10 is the hardest; the attack interval goes from 2.95 s at level 1 to 1.5 s at 30.
 	/// </summary>
 	void GodInitializing()
 	{

@@ -30,7 +30,7 @@ public class HeroManager : MonoBehaviour {
 	{
 		limitHeroNum = StatController.instance.GetPrefsInt("limitHeroLevel");
 
-		// 저장된 영웅 배치
+		// Places the heroes saved on the field, tier by tier.
 		heroAmountNow = 0;
 		for (int i = 0; i < limitHeroNum; i++)
 		{
@@ -92,7 +92,7 @@ public class HeroManager : MonoBehaviour {
 
 		MissionManager.Instance.MissionDataSave("evolution", 1);
 
-		// 새로운 영웅 획득
+		// A tier reached for the first time.
 		if (evolutionTargetNum > HeroInfoManager.Instance.heroesGetNum)
 		{
 			StatController.instance.SetPrefs("ClearHeroLevel", evolutionTargetNum);

@@ -18,7 +18,7 @@ public class RareHeroManager : MonoBehaviour {
 	public GameObject summonEffect;
 	public GameObject summonEffect2;
 
-	// 타운 레어히어로
+	// The three rare heroes standing in town.
 	public tk2dSprite townHero_Center;
 	public tk2dSprite townHero_Left;
 	public tk2dSprite townHero_Right;
@@ -66,7 +66,7 @@ public class RareHeroManager : MonoBehaviour {
 		}
 	}
 
-	// 레어히어로 속성 데이터 갱신
+	// Reloads the rare levels (LevelRareHero{n}) and stats into HeroInfoManager.
 	public void RefreshRareHeroData()
 	{
 		HeroInfoManager.Instance.HeroStatLoad();

@@ -10,9 +10,8 @@ public class SlimeManager : MonoBehaviour
 	public GameObject[] slimeAttackEffect;     // 공격 이펙트 3종 (AttackEffectRival)
 	public GameObject damageEffect;
 
-	public int slimeMaxEnergy;
-	public int slimeNowEnergy;
 	public EnemyControl slimeControlScript;    // 현재 층의 슬라임
+	int slimeNowEnergy;
 	DungeonStageManager dungeonStageManagerScript;
 
 	void Awake()
@@ -28,8 +27,7 @@ public class SlimeManager : MonoBehaviour
 	{
 		int floor = dungeonStageManagerScript.floorNum;
 
-		slimeMaxEnergy = 100 * floor;
-		slimeNowEnergy = slimeMaxEnergy;
+		slimeNowEnergy = 100 * floor;
 		dungeonStageManagerScript.monsterAttackPower = 5 * floor;
 		dungeonStageManagerScript.monsterAttackSpeed = 2.0f;
 		dungeonStageManagerScript.monClearGold = 500 * floor;

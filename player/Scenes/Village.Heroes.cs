@@ -26,9 +26,10 @@ public static partial class SceneTable
 		spawn.spawnMaxAvailibleNumLabel = Label("spawnMaxAvailibleNumLabel", spawn.gameObject);
 		spawn.heroSpawnCountSlider = Add<UISlider>(Obj("heroSpawnCountSlider", spawn.gameObject));
 
-		// Heroes are placed within x -2..2, y -1.5..1.5; the walls lie just outside.
-		Wall("top", 0, 2.4f, 6.2f, 0.6f);
-		Wall("bottom", 0, -2.4f, 6.2f, 0.6f);
+		// Heroes are placed within x -2..2, y -1.5..1.5; the walls lie just outside and do not touch each other,
+		// since a wall pushes whatever it touches.
+		Wall("top", 0, 2.4f, 4.8f, 0.6f);
+		Wall("bottom", 0, -2.4f, 4.8f, 0.6f);
 		Wall("left", -2.8f, 0, 0.6f, 5.4f);
 		Wall("right", 2.8f, 0, 0.6f, 5.4f);
 	}
@@ -38,6 +39,8 @@ public static partial class SceneTable
 		GameObject wall = Obj("Wall_" + wallName);
 		wall.transform.position = new Vector3(x, y, 0);
 		Add<WallManager>(wall).wallName = wallName;
-		Add<BoxCollider2D>(wall).size = new Vector2(w, h);
+		BoxCollider2D box = Add<BoxCollider2D>(wall);
+		box.size = new Vector2(w, h);
+		box.isTrigger = true;
 	}
 }

@@ -1,5 +1,7 @@
-// Stand-in for Anti-Cheat Toolkit 1.5 (Code Stage): ObscuredPrefs stores through PlayerPrefs (no encryption) and
-// ObscuredString converts to and from string.
+// Stand-in for Anti-Cheat Toolkit 1.5 (Code Stage): ObscuredPrefs stores through PlayerPrefs without encryption, every
+// value as a string as ACTk stores its encrypted ones (so a plain PlayerPrefs int of the same name, like SoundManager's
+// MutePreference, does not read it); ObscuredString converts to and from string.
+using System.Globalization;
 using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
@@ -7,11 +9,22 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	public static class ObscuredPrefs
 	{
 		public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-		public static int GetInt(string key) { return PlayerPrefs.GetInt(key); }
-		public static float GetFloat(string key) { return PlayerPrefs.GetFloat(key); }
+
+		public static int GetInt(string key)
+		{
+			int v;
+			return int.TryParse(PlayerPrefs.GetString(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
+		}
+
+		public static float GetFloat(string key)
+		{
+			float v;
+			return float.TryParse(PlayerPrefs.GetString(key), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f;
+		}
+
 		public static string GetString(string key) { return PlayerPrefs.GetString(key); }
-		public static void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
-		public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(key, value); }
+		public static void SetInt(string key, int value) { PlayerPrefs.SetString(key, value.ToString(CultureInfo.InvariantCulture)); }
+		public static void SetFloat(string key, float value) { PlayerPrefs.SetString(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { PlayerPrefs.SetString(key, value); }
 		public static void Save() { PlayerPrefs.Save(); }
 	}

@@ -1,7 +1,8 @@
 // Stand-in for Stan's Assets (Android Native / Ultimate Mobile: Google Play sign-in, game services, billing,
-// Google Mobile Ad, Google Analytics). Sign-in succeeds for the PLAYER_ID player (default player1); leaderboard and
-// achievement screens print a line; unlocked achievements are recorded; every purchase answers unpaid unless a test
-// sets UM_InAppPurchaseManager.TestPaid; ads are always ready and a shown ad ends one frame later.
+// Google Mobile Ad, Google Analytics). Sign-in succeeds for the PLAYER_ID player (default player1) unless a test sets
+// GooglePlayConnection.TestFail; leaderboard and achievement screens print a line; unlocked achievements are recorded;
+// every purchase answers unpaid unless a test sets UM_InAppPurchaseManager.TestPaid; ads are always ready and a shown
+// ad ends one frame later.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

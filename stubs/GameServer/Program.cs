@@ -8,6 +8,9 @@
 // Blank lines and lines starting with # are skipped. Each code is usable once per player;
 // blue_coupon2/3 are sent no player id, so there a code is usable once in all. A page without a
 // "no such coupon" reply answers an unknown code as a used one.
+// PvP (PvpServerManager, heroevo_server.php): Type=pvp_upload (NICK, Score, Member, Attack, Speed; Key md5(salt+ID+Score))
+// answers the rank; pvp_ranking the top 50 "nick;score;rank" joined by '|'; pvp_opponent "nick;rank;members;attacks;speeds"
+// of the player nearest in score, or the asker's own team when no one else is stored.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -86,8 +89,8 @@ class GameServer : IDisposable
 
 	void Loop()
 	{
-		try {
-			while (true) {
+		while (listener.IsListening) {
+			try {
 				HttpListenerContext c = listener.GetContext();
 				string reply;
 				lock (this) reply = Answer(c.Request.Url.AbsolutePath.TrimStart('/'), c.Request.RawUrl);
@@ -95,8 +98,8 @@ class GameServer : IDisposable
 				c.Response.ContentType = "text/plain; charset=utf-8";
 				c.Response.OutputStream.Write(b, 0, b.Length);
 				c.Response.Close();
+			} catch (Exception) {
 			}
-		} catch (Exception) {
 		}
 	}
 

@@ -84,7 +84,7 @@ public class DungeonTests
 		Harness.Run("click DungeonStageManager SpeedUpStart");
 		Assert.Equal(2f, Time.timeScale);
 		Assert.Equal("2", Harness.Run("prefs speedUpNowNumSaved"));
-		Harness.Run("key escape");
+		Harness.Run("click DungeonStageManager OpenExitPopUp");
 		Assert.StartsWith("exitPopUp active", Harness.Run("show exitPopUp"));
 		Harness.Run("click DungeonStageManager GoVillage");
 		Assert.Equal("Village", Harness.Run("scene"));

@@ -39,6 +39,22 @@ public class IntroTests
 	}
 
 	[Fact]
+	public void SixthLaunchForcesThePackageOfferOnce()
+	{
+		Harness.Start();
+		for (int i = 0; i < 5; i++) Harness.Restart();
+		Assert.Equal("5", Harness.Run("prefs PackageOpenCount"));
+		Harness.GoVillage();
+		Assert.Equal("7", Harness.Run("prefs PackageOpenCount"));
+		Harness.Run("wait 5");
+		Assert.StartsWith("popUpPackage active", Harness.Run("show popUpPackage"));
+		Harness.Restart();
+		Harness.GoVillage();
+		Harness.Run("wait 6");
+		Assert.StartsWith("popUpPackage inactive", Harness.Run("show popUpPackage"));
+	}
+
+	[Fact]
 	public void GuestStartReachesTheVillage()
 	{
 		Harness.Start();

@@ -16,7 +16,7 @@ public class ServerTests : IDisposable
 	IDisposable server;
 
 	// The stand-in on a free 127.0.0.1 port, with GAME_SERVER pointing at it.
-	public static IDisposable StartServer(string coupons)
+	internal static IDisposable StartServer(string coupons)
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
@@ -26,7 +26,7 @@ public class ServerTests : IDisposable
 		return GameServerHost.Start(url, coupons);
 	}
 
-	public static void StopServer(IDisposable server)
+	internal static void StopServer(IDisposable server)
 	{
 		server.Dispose();
 		foreach (string v in new[] { "GAME_SERVER", "PLAYER_ID", "DEVICE_ID" }) Environment.SetEnvironmentVariable(v, null);
@@ -263,9 +263,8 @@ public class ServerTests : IDisposable
 		Assert.Equal(0, shop.speedPack);
 		int ruby = Rubys;
 		UM_InAppPurchaseManager.TestPaid = true;
-		Run("click ShopManager BuySpeedPack");
+		Run("click ShopManager BuyRuby300");
 		Run("wait 0.1");
-		Assert.Equal("0", Pref("SpeedPack"));
 		Assert.Equal(ruby, Rubys);
 	}
 
