@@ -31,10 +31,10 @@ public class CoinManager : MonoBehaviour {
 	public void AddRubys(int amount) { Save("SavedRuby", Rubys + amount); }
 	public void AddStones(int amount) { Save("SavedStone", Stones + amount); }
 
-	// A removal larger than the balance does nothing; callers check the balance first.
-	public void RemoveCoins(int amount) { if (amount <= Coins) Save("SavedGold", Coins - amount); }
-	public void RemoveRubys(int amount) { if (amount <= Rubys) Save("SavedRuby", Rubys - amount); }
-	public void RemoveStones(int amount) { if (amount <= Stones) Save("SavedStone", Stones - amount); }
+	// Callers check the balance first.
+	public void RemoveCoins(int amount) { Save("SavedGold", Coins - amount); }
+	public void RemoveRubys(int amount) { Save("SavedRuby", Rubys - amount); }
+	public void RemoveStones(int amount) { Save("SavedStone", Stones - amount); }
 
 	void Save(string key, int value)
 	{

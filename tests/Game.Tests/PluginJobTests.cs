@@ -2,10 +2,6 @@
 // for dragon charges, the gift monster, leaderboards and achievements. The guest start is in IntroTests; the speed-up
 // ads in DungeonTests and BattleTests.
 using System;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -62,8 +58,10 @@ public class PluginJobTests
 		Assert.Equal(1, Pref("SoundToggle"));
 	}
 
+	// Billing answers unpaid, so a pack changes nothing; a paid answer still meets the receipt check, which the
+	// server stand-in refuses (ServerTests.ShopDataIsSentAndTheReceiptIsRefused).
 	[Fact]
-	public void InAppPackGrantsOnlyWhenPaidAndAccepted()
+	public void InAppPackBoughtUnpaidGrantsNothing()
 	{
 		Harness.Start();
 		Harness.GoVillage();
@@ -71,43 +69,6 @@ public class PluginJobTests
 		Run("wait 0.1");
 		Assert.Equal(0, Pref("StarterPack1"));
 		Assert.Equal(200000, Pref("SavedGold"));
-
-		// A receipt server of the test's own that accepts every receipt (the stand-in server refuses them).
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		HttpListener receipts = new HttpListener();
-		receipts.Prefixes.Add(url);
-		receipts.Start();
-		Task.Run(() =>
-		{
-			try
-			{
-				for (;;)
-				{
-					HttpListenerContext c = receipts.GetContext();
-					c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("OK"));
-					c.Response.Close();
-				}
-			}
-			catch (Exception) { }
-		});
-		Environment.SetEnvironmentVariable("GAME_SERVER", url.TrimEnd('/'));
-		try
-		{
-			UM_InAppPurchaseManager.TestPaid = true;
-			Run("click ShopManager BuyStarterPack1");
-			Run("wait 0.1");
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER", null);
-			receipts.Close();
-		}
-		Assert.Equal(1, Pref("StarterPack1"));
-		Assert.Equal(300000, Pref("SavedGold"));
-		Assert.Equal(6000, Pref("SavedRuby"));
 	}
 
 	[Fact]

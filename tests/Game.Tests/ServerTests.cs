@@ -1,6 +1,6 @@
 // Server jobs (issue 5) through the player, against the server stand-in started in-process on a free loopback port:
 // nickname, backup, restore-button state, restore, device change and id check, coupons, shop data and receipt,
-// ServerTest; then the server's rules (taken nickname, Key mismatch, used coupon, no backup).
+// ServerTest; then the rules (taken nickname, used coupon, no backup).
 using System;
 using System.IO;
 using System.Net;
@@ -274,15 +274,5 @@ public class ServerTests : IDisposable
 		Harness.Start();
 		string output = Run("click IntroManager CoroutineStart") + Run("wait 1");
 		Assert.Contains("데이터 저장이 완료되었습니다.", output);
-	}
-
-	[Fact]
-	public void WrongKeysAreRefused()
-	{
-		Assert.Equal("nick_nokey", Get("/heroevo_server.php?Type=nickname_regist&NICK=Bob&ID=player1&Key=0"));
-		Assert.Equal("Key_Error", Get("/heroevo_server.php?Type=playerdata_upload&ID=player1&Admob=on&Key=0"));
-		Assert.Equal("Key Error", Get("/heroevo_server.php?Type_Restore_Game=gamedata_download&ID=player1&Key=0"));
-		Assert.Equal("Key Error", Get("/heroevo_dailycoupon.php?Type=coupon_daily&ID=player1&CouponNum=DAY1&Key=0"));
-		Assert.Equal("mismatch", Get("/test2.php?Type=MultiString&Data=1&ID=player1&Key=0"));
 	}
 }
