@@ -104,6 +104,7 @@ public class HeroSpawnManager : MonoBehaviour
                 randomNum = 0;
             heroManagerScript.AddHeroInstantiate(randomNum);
             spawnNowNum--;
+            StatController.instance.SetPrefs("spawnNowNumSaved", spawnNowNum);
             RefreshSpawnCountLabel();
             MissionManager.Instance.MissionDataSave("spawn", 1);
             StartCoroutine("SpriteSpawnAction");

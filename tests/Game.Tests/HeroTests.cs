@@ -187,4 +187,16 @@ public class HeroTests
 		Assert.Equal(new Vector3(0, 2.4f, 0), GameObject.Find("Wall_top").transform.position);
 		Assert.Equal(new Vector3(-2.8f, 0, 0), GameObject.Find("Wall_left").transform.position);
 	}
+
+	[Fact]
+	public void SpentSummonsStayGoneAfterARestart()
+	{
+		Village();
+		Run("click HeroSpawnManager HeroSpawnAction");
+		Run("click HeroSpawnManager HeroSpawnAction");
+		Assert.Equal("3", Pref("spawnNowNumSaved"));
+		Harness.Restart();
+		Harness.GoVillage();
+		Assert.Equal("3", SpawnBank());
+	}
 }
