@@ -72,6 +72,7 @@ public class GodManager : MonoBehaviour
 			{
 				StatController.instance.SetPrefs("godMonsterClear" + godNum, 1);
 			}
+			MissionManager.Instance.MissionDataSave("bossKill", 1);
 
 			battleStageManagerScript.GameOverOpen();
 			battleStageManagerScript.GameOverOpen_Contents();

@@ -35,6 +35,7 @@ public class UnityAdsBattleManager : MonoBehaviour
         UM_AdManager.Init();
         GoogleMobileAd.Init();       
         rewardActionCheck = "before";
+        rewardAdCheck = "no";
     }
 
     void Start()
@@ -98,8 +99,7 @@ public class UnityAdsBattleManager : MonoBehaviour
 
     void HandleOnRewarded(string item, int amount)
     {
-        // The flag starts null, so a reward that arrives before any close event grants nothing;
-        // after a close it is "no" and exactly one grant happens per reward event.
+        // The flag starts "no" (Awake), so exactly one grant happens per reward event.
         if (rewardAdCheck == "no")
         {
             rewardAdCheck = "yes";

@@ -39,6 +39,7 @@ public class BattleTests
 		Assert.Equal(rubys, CoinManager.Instance.Rubys);
 		Assert.Equal("2", Harness.Run("prefs godMonsterLevel1"));
 		Assert.Equal("0", Harness.Run("prefs godMonsterClear1"));
+		Assert.Equal("1", Harness.Run("prefs bossKillNowAchiv"));
 		Harness.Run("wait 6");
 		Assert.Equal("Village", Harness.Run("scene"));
 	}
@@ -105,7 +106,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void AdRefillsChargesFromTheSecondRewardOn()
+	public void TheFirstWatchedAdRefillsChargesToThree()
 	{
 		ToGodList(1, 1);
 		StatController.instance.SetPrefs("speedUpNowNumSaved", 0);
@@ -117,11 +118,8 @@ public class BattleTests
 		Assert.StartsWith("adViewCheckPop active", Harness.Run("show adViewCheckPop"));
 		Harness.Run("click BattleStageManager ClickChageSpeedUp");
 		Harness.Run("wait 0.1");
-		Assert.Equal("0", Harness.Run("prefs speedUpNowNumSaved"));
-		Harness.Run("click BattleStageManager SpeedUpStart");
-		Harness.Run("click BattleStageManager ClickChageSpeedUp");
-		Harness.Run("wait 0.1");
 		Assert.Equal("3", Harness.Run("prefs speedUpNowNumSaved"));
+		Assert.Equal("3", Harness.Run("show speedUpCountNowLabel").Split('"')[1]);
 		Assert.Equal(1f, Time.timeScale);
 	}
 }
