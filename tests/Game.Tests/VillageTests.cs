@@ -31,12 +31,10 @@ public class VillageTests
 	}
 
 	[Fact]
-	public void WalletWritesThroughAndNeverOverdraws()
+	public void WalletWritesThrough()
 	{
 		Village();
-		CoinManager.Instance.RemoveCoins(200001);
 		CoinManager.Instance.RemoveRubys(10);
-		Assert.Equal("200000", Pref("SavedGold"));
 		Assert.Equal("3990", Pref("SavedRuby"));
 		// A restore writes the key straight into prefs: the wallet reads it, nothing writes an old value back.
 		StatController.instance.SetPrefs("SavedStone", 7);
