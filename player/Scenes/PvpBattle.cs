@@ -22,7 +22,7 @@ public static partial class SceneTable
 			PVPHeroControlUser user = Add<PVPHeroControlUser>(u);
 			user.heroSeatNum = i;
 			user.heroType = i <= 5 ? "rare" : "basic";
-			user.heroEnergybar = Add<tk2dUIProgressBar>(u);
+			(user.heroEnergybar = Add<tk2dUIProgressBar>(u)).Value = 1;
 
 			GameObject o = battle.opponentHeroObject[i - 1] = Obj("opphero" + i, null, false, "opphero" + i);
 			o.transform.position = new Vector3(1.2f + (i - 1) % 5 * 1.2f, i <= 5 ? 1.4f : 0.1f, 0f);
@@ -30,7 +30,7 @@ public static partial class SceneTable
 			PVPHeroControlOppenent opp = Add<PVPHeroControlOppenent>(o);
 			opp.oppSeatNum = i;
 			opp.oppType = i <= 5 ? "rare" : "basic";
-			opp.oppEnergybar = Add<tk2dUIProgressBar>(o);
+			(opp.oppEnergybar = Add<tk2dUIProgressBar>(o)).Value = 1;
 		}
 
 		GameObject userEffect = battle.userAttackEffect = Prefab("userAttackEffect");

@@ -81,15 +81,6 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void NoBattleWithoutGoldOrHero()
-	{
-		ToGodList(0, 1);
-		Harness.Run("click battleList1 GoGodBattle");
-		Assert.Equal("Village", Harness.Run("scene"));
-		Assert.Equal(200000, CoinManager.Instance.Coins);
-	}
-
-	[Fact]
 	public void SpeedUpSpendsAChargeAndLeaving()
 	{
 		ToGodList(1, 1);

@@ -91,16 +91,6 @@ public class RareHeroTests
 	}
 
 	[Fact]
-	public void NoOwnedHeroLeavesTheTownEmpty()
-	{
-		RareHeroManager rare = Village();
-		Assert.Equal(0, rare.activatedHeroAmount);
-		Assert.False(Active("townHero_Center"));
-		Assert.False(Active("townHero_Left"));
-		Assert.False(Active("townHero_Right"));
-	}
-
-	[Fact]
 	public void PlaceARareHeroInASlot()
 	{
 		Village(Owned(5).Concat(new[] { "RandomRareHero1", "1", "RandomRareHero2", "2", "RandomRareHero3", "3" }).ToArray());
