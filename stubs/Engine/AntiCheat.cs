@@ -35,7 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static implicit operator ObscuredString(string value) { return new ObscuredString { value = value }; }
 		public static implicit operator string(ObscuredString obscured) { return obscured.value; }
-		public override string ToString() { return value; }
 	}
 }
 

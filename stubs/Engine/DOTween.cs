@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
 	public enum Ease { Linear, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InOutQuint, OutCirc, InOutFlash }
 	public enum LoopType { Restart, Yoyo }
-	public enum RotateMode { Fast, LocalAxisAdd }
+	public enum RotateMode { LocalAxisAdd }
 	public delegate void TweenCallback();
 
 	public abstract class Tween
@@ -213,7 +213,7 @@ namespace DG.Tweening
 		}
 
 		// Rotations add the given angles (LocalAxisAdd, the only mode the scripts use).
-		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode)
 		{
 			Tweener tw = new Tweener();
 			float done = 0f;

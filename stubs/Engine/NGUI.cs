@@ -1,14 +1,12 @@
 // Stand-in for NGUI (Tasharen Entertainment): the widgets the scripts use, keeping their text, sprite name and value.
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour { }
-
-public class UILabel : UIWidget
+public class UILabel : MonoBehaviour
 {
 	public string text;
 }
 
-public class UISprite : UIWidget
+public class UISprite : MonoBehaviour
 {
 	public string spriteName;
 }

@@ -28,7 +28,6 @@ public class tk2dUIProgressBar : MonoBehaviour
 
 public class tk2dSpriteAnimationClip
 {
-	public string name;
 	public float length = 1f;	// every clip lasts one second of game time here
 }
 
@@ -40,7 +39,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public void Play(string name)
 	{
-		clip = new tk2dSpriteAnimationClip { name = name };
+		clip = new tk2dSpriteAnimationClip();
 		clipTime = 0f;
 	}
 

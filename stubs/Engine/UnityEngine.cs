@@ -32,7 +32,6 @@ namespace UnityEngine
 		internal static int building, frame;
 		internal static double now;
 		internal static string pending;
-		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 		static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -132,7 +131,7 @@ namespace UnityEngine
 			building = 0;
 			foreach (GameObject g in scene.Concat(assets).ToArray()) if (!g.destroyed) Kill(g);
 			scene.Clear(); assets.Clear(); built.Clear(); cos.Clear(); invs.Clear(); doomed.Clear();
-			touching.Clear(); keys.Clear(); down.Clear();
+			keys.Clear(); down.Clear();
 			pending = null; ActiveScene = null; QuitRequested = false;
 			frame = 0; now = 0; Time.timeScale = 1f; Time.deltaTime = 1 / 30f;
 			PlayerPrefs.Load();
@@ -145,14 +144,13 @@ namespace UnityEngine
 			GameObject g = c.go;
 			if (building > 0 || c.destroyed || !g.activeInHierarchy) return;
 			if (!c.awoken) { c.awoken = true; Send(c, "Awake"); }
-			Behaviour b = c as Behaviour;
-			if (b != null && b.enabled && !b.isOn && !c.destroyed && g.activeInHierarchy) { b.isOn = true; Send(c, "OnEnable"); }
+			if (c is MonoBehaviour && !c.isOn && !c.destroyed && g.activeInHierarchy) { c.isOn = true; Send(c, "OnEnable"); }
 		}
 
-		internal static void Off(Component c, bool stop)
+		internal static void Off(Component c)
 		{
 			if (c.isOn) { c.isOn = false; Send(c, "OnDisable"); }
-			if (stop) foreach (Coroutine k in cos) if (ReferenceEquals(k.mb, c)) k.done = true;
+			foreach (Coroutine k in cos) if (ReferenceEquals(k.mb, c)) k.done = true;
 		}
 
 		// After an active-state or parent change: OnEnable/OnDisable down the hierarchy.
@@ -160,30 +158,19 @@ namespace UnityEngine
 		{
 			if (g.destroyed || g.asset) return;
 			bool on = g.activeInHierarchy;
-			foreach (Component c in g.comps.ToArray()) { if (on) Wake(c); else Off(c, true); }
+			foreach (Component c in g.comps.ToArray()) { if (on) Wake(c); else Off(c); }
 			foreach (Transform t in g.transform.kids.ToArray()) Refresh(t.go);
 		}
 
+		// The scripts destroy only GameObjects.
 		internal static void Kill(Object o)
 		{
-			if (o == null) return;
 			GameObject g = o as GameObject;
-			Component c = o as Component;
-			if (g != null)
-			{
-				foreach (Component k in g.comps.ToArray()) { Off(k, true); if (k.awoken) Send(k, "OnDestroy"); k.destroyed = true; }
-				foreach (Transform t in g.transform.kids.ToArray()) Kill(t.go);
-				g.destroyed = true;
-				if (g.transform.par != null) g.transform.par.kids.Remove(g.transform);
-			}
-			else if (c != null && !(c is Transform))
-			{
-				Off(c, true);
-				if (c.awoken) Send(c, "OnDestroy");
-				c.destroyed = true;
-				c.go.comps.Remove(c);
-			}
-			else if (c == null) o.destroyed = true;
+			if (g == null || g.destroyed) return;
+			foreach (Component k in g.comps.ToArray()) { Off(k); if (k.awoken) Send(k, "OnDestroy"); k.destroyed = true; }
+			foreach (Transform t in g.transform.kids.ToArray()) Kill(t.go);
+			g.destroyed = true;
+			if (g.transform.par != null) g.transform.par.kids.Remove(g.transform);
 		}
 
 		static bool Kept(GameObject g)
@@ -211,15 +198,10 @@ namespace UnityEngine
 		// A message to one script, private methods too; false when it has no such method. Errors are printed, as Unity logs them.
 		internal static bool Send(Component c, string name, bool hasArg = false, object arg = null)
 		{
-			MonoBehaviour mb = c as MonoBehaviour;
-			if ((object)mb == null) return false;
+			if (!(c is MonoBehaviour)) return false;
 			MethodInfo m = Method(c.GetType(), name, hasArg);
 			if (m == null) return false;
-			try
-			{
-				IEnumerator r = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }) as IEnumerator;
-				if (r != null) mb.StartCoroutine(r);
-			}
+			try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
 			catch (TargetInvocationException x) { Error(x.InnerException); }
 			catch (ArgumentException x) { Error(x); }
 			return true;
@@ -261,11 +243,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Object Clone(Object orig, Vector3? pos, Transform parent)
+		internal static Object Clone(Object orig, Vector3 pos)
 		{
 			if (orig == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = orig as GameObject ?? (orig as Component)?.go;
-			if (src == null) return orig.Copy();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject root = Dup(src, map);
 			foreach (KeyValuePair<Object, Object> kv in map)
@@ -276,20 +257,17 @@ namespace UnityEngine
 					if (f.DeclaringType.Assembly == typeof(Object).Assembly || Serialized(f)) f.SetValue(kv.Value, Remap(f.GetValue(a), map));
 			}
 			root.name = src.name + "(Clone)";
-			Transform rt = root.transform;
-			if (parent != null) { rt.par = parent; parent.kids.Add(rt); if (parent.go.asset) rt.MakeAsset(); }
-			else rt.position = src.transform.position;
-			if (pos.HasValue) rt.position = pos.Value;
+			root.transform.position = pos;
 			if (building == 0) Refresh(root);
 			return map[orig];
 		}
 
 		static GameObject Dup(GameObject s, Dictionary<Object, Object> map)
 		{
-			GameObject g = new GameObject(s.name) { tag = s.tag, layer = s.layer, self = s.self };
+			GameObject g = new GameObject(s.name) { tag = s.tag, self = s.self };
 			Transform t = g.transform, st = s.transform;
 			map[s] = g; map[st] = t;
-			t.localPosition = st.localPosition; t.localScale = st.localScale; t.localEulerAngles = st.localEulerAngles; t.localRotation = st.localRotation;
+			t.localPosition = st.localPosition; t.localScale = st.localScale; t.localEulerAngles = st.localEulerAngles;
 			foreach (Component c in s.comps)
 				if (!(c is Transform)) { Component n = (Component)Activator.CreateInstance(c.GetType(), true); n.go = g; g.comps.Add(n); map[c] = n; }
 			foreach (Transform k in st.kids) { Transform n = Dup(k.go, map).transform; n.par = t; t.kids.Add(n); }
@@ -322,19 +300,13 @@ namespace UnityEngine
 		{
 			List<Collider2D> cs = new List<Collider2D>();
 			foreach (GameObject g in scene)
-				if (!g.destroyed && g.activeInHierarchy) cs.AddRange(g.comps.OfType<Collider2D>().Where(c => c.enabled));
-			HashSet<(Collider2D, Collider2D)> now2 = new HashSet<(Collider2D, Collider2D)>();
+				if (!g.destroyed && g.activeInHierarchy) cs.AddRange(g.comps.OfType<Collider2D>());
 			for (int i = 0; i < cs.Count; i++)
 				for (int j = i + 1; j < cs.Count; j++)
 				{
 					Collider2D a = cs[i], b = cs[j];
-					if (ReferenceEquals(a.go, b.go) || !a.Overlaps(b)) continue;
-					now2.Add((a, b));
-					if (!touching.Contains((a, b))) Contact(a, b, "OnTriggerEnter2D");
-					Contact(a, b, "OnTriggerStay2D");
+					if (!ReferenceEquals(a.go, b.go) && a.Overlaps(b)) Contact(a, b, "OnTriggerStay2D");
 				}
-			foreach ((Collider2D, Collider2D) p in touching) if (!now2.Contains(p)) Contact(p.Item1, p.Item2, "OnTriggerExit2D");
-			touching = now2;
 		}
 
 		static void Contact(Collider2D a, Collider2D b, string m)
@@ -362,10 +334,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return nm; } set { nm = value; } }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
-		internal Object Copy() { return (Object)MemberwiseClone(); }
-
 		public static bool operator ==(Object x, Object y)
 		{
 			bool xn = (object)x == null || x.destroyed, yn = (object)y == null || y.destroyed;
@@ -391,25 +359,9 @@ namespace UnityEngine
 			if (g != null) g.ddol = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, null); }
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return (T)EngineHost.Clone(original, position, null);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)EngineHost.Clone(original, position, parent);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineHost.Clone(original, null, parent); }
-
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return EngineHost.scene.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.comps).OfType<T>().ToArray();
+			return (T)EngineHost.Clone(original, position);
 		}
 	}
 #pragma warning restore 660, 661
@@ -422,9 +374,6 @@ namespace UnityEngine
 		readonly Transform tr;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, false) { }
 
@@ -453,8 +402,6 @@ namespace UnityEngine
 			EngineHost.Refresh(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T GetComponent<T>()
 		{
 			foreach (Component c in comps) if (c is T) return (T)(object)c;
@@ -462,23 +409,6 @@ namespace UnityEngine
 		}
 
 		public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
-
-		internal IEnumerable<GameObject> Tree(bool all)
-		{
-			if (!all && !activeInHierarchy) yield break;
-			yield return this;
-			foreach (Transform k in tr.kids.ToArray()) foreach (GameObject g in k.go.Tree(all)) yield return g;
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			return Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().FirstOrDefault();
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			return Tree(includeInactive).SelectMany(g => g.comps).OfType<T>().ToArray();
-		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -526,19 +456,14 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public override string name { get { return go.name; } set { go.name = value; } }
+		public string tag { get { return go.tag; } }
+		public override string name { get { return go.name; } }
 
-		public bool CompareTag(string tag) { return go.tag == tag; }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform par;
 		internal readonly List<Transform> kids = new List<Transform>();
@@ -548,9 +473,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Vector3 localEulerAngles { get; set; }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
 		public Vector3 lossyScale { get { return par == null ? localScale : Vector3.Scale(par.lossyScale, localScale); } }
 
@@ -565,21 +487,19 @@ namespace UnityEngine
 			return new Vector3(b.x == 0 ? a.x : a.x / b.x, b.y == 0 ? a.y : a.y / b.y, b.z == 0 ? a.z : a.z / b.z);
 		}
 
-		public Transform parent { get { return par; } set { SetParent(value); } }
 		public Transform root { get { return par == null ? this : par.root; } }
 		public int childCount { get { return kids.Count; } }
 
 		public Transform GetChild(int index) { return kids[index]; }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
-		public void SetParent(Transform p, bool worldPositionStays)
+		public void SetParent(Transform p)
 		{
 			Vector3 wp = position, ws = lossyScale;
 			if (par != null) par.kids.Remove(this);
 			par = p;
 			if (p != null) p.kids.Add(this);
-			if (worldPositionStays) { localScale = p == null ? ws : Div(ws, p.lossyScale); position = wp; }
+			localScale = p == null ? ws : Div(ws, p.lossyScale);
+			position = wp;
 			if (p != null && p.go.asset && !go.asset) MakeAsset();
 			EngineHost.Refresh(go);
 		}
@@ -592,41 +512,10 @@ namespace UnityEngine
 			foreach (Transform k in kids) k.MakeAsset();
 		}
 
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-				if ((t = t.kids.FirstOrDefault(k => k.go.name == part)) == null) return null;
-			return t;
-		}
-
-		public void Translate(Vector3 translation) { position += translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(float xAngle, float yAngle, float zAngle) { localEulerAngles += new Vector3(xAngle, yAngle, zAngle); }
-
-		public IEnumerator GetEnumerator() { return kids.ToArray().GetEnumerator(); }
 	}
 
-	public class Behaviour : Component
-	{
-		bool en = true;
-
-		public bool enabled
-		{
-			get { return en; }
-			set
-			{
-				if (en == value) return;
-				en = value;
-				if (value) { if (!go.asset) EngineHost.Wake(this); }
-				else EngineHost.Off(this, false);
-			}
-		}
-
-		public bool isActiveAndEnabled { get { return en && go.activeInHierarchy; } }
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		public static void print(object message) { Debug.Log(message); }
 
@@ -642,15 +531,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { foreach (Inv v in EngineHost.invs) if (ReferenceEquals(v.mb, this)) v.dead = true; }
 
-		public void CancelInvoke(string methodName)
-		{
-			foreach (Inv v in EngineHost.invs) if (ReferenceEquals(v.mb, this) && v.m == methodName) v.dead = true;
-		}
-
-		public bool IsInvoking() { return EngineHost.invs.Any(v => !v.dead && ReferenceEquals(v.mb, this)); }
-
-		public bool IsInvoking(string methodName) { return EngineHost.invs.Any(v => !v.dead && ReferenceEquals(v.mb, this) && v.m == methodName); }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!go.activeInHierarchy)
@@ -659,102 +539,56 @@ namespace UnityEngine
 				return null;
 			}
 			Coroutine c = new Coroutine { mb = this, root = routine };
-			c.st.Push(routine);
 			EngineHost.cos.Add(c);
 			c.Step();
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = EngineHost.Method(GetType(), methodName, value != null);
-			IEnumerator e = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
+			MethodInfo m = EngineHost.Method(GetType(), methodName, false);
+			IEnumerator e = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[1]) as IEnumerator;
 			if (e == null) { EngineHost.Out.WriteLine("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			Coroutine c = StartCoroutine(e);
-			if (c != null) c.name = methodName;
-			return c;
+			return StartCoroutine(e);
 		}
 
-		public void StopCoroutine(IEnumerator routine) { Stop(c => c.root == routine); }
-		public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
-		public void StopCoroutine(string methodName) { Stop(c => c.name == methodName); }
-		public void StopAllCoroutines() { Stop(c => true); }
-
-		void Stop(Func<Coroutine, bool> which)
+		public void StopCoroutine(IEnumerator routine)
 		{
-			foreach (Coroutine c in EngineHost.cos) if (ReferenceEquals(c.mb, this) && which(c)) c.done = true;
+			foreach (Coroutine c in EngineHost.cos) if (ReferenceEquals(c.mb, this) && c.root == routine) c.done = true;
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour mb;
 		internal IEnumerator root;
-		internal string name;
-		internal readonly Stack<IEnumerator> st = new Stack<IEnumerator>();
 		internal bool done;
 		internal double until;
 		internal int frame;
-		internal Coroutine wait;
-		internal CustomYieldInstruction custom;
 
-		internal bool Ready
-		{
-			get
-			{
-				return frame <= EngineHost.frame && EngineHost.now >= until - 1e-6 && (wait == null || wait.done)
-					&& (custom == null || !custom.keepWaiting);
-			}
-		}
+		internal bool Ready { get { return frame <= EngineHost.frame && EngineHost.now >= until - 1e-6; } }
 
-		// Runs the coroutine to its next yield: nested IEnumerators run as sub-coroutines.
+		// Runs the coroutine to its next yield: WaitForSeconds waits game time, anything else (null, WWW, AsyncOperation) a frame.
 		internal void Step()
 		{
-			wait = null; custom = null; until = 0;
-			while (!done)
-			{
-				if (st.Count == 0) { done = true; break; }
-				IEnumerator e = st.Peek();
-				bool more;
-				try { more = e.MoveNext(); }
-				catch (Exception x) { EngineHost.Error(x); done = true; break; }
-				if (!more) { st.Pop(); continue; }
-				object y = e.Current;
-				frame = EngineHost.frame + 1;
-				WaitForSeconds w = y as WaitForSeconds;
-				if (w != null) until = EngineHost.now + w.seconds;
-				else if (y is Coroutine) wait = (Coroutine)y;
-				else if (y is CustomYieldInstruction) custom = (CustomYieldInstruction)y;
-				else if (y is IEnumerator) { st.Push((IEnumerator)y); continue; }
-				return;
-			}
+			until = 0;
+			bool more;
+			try { more = root.MoveNext(); }
+			catch (Exception x) { EngineHost.Error(x); done = true; return; }
+			if (!more) { done = true; return; }
+			frame = EngineHost.frame + 1;
+			WaitForSeconds w = root.Current as WaitForSeconds;
+			if (w != null) until = EngineHost.now + w.seconds;
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public bool allowSceneActivation { get; set; } = true;
-	}
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
+	public class AsyncOperation { }
 
 	public class UnityException : Exception
 	{
@@ -765,30 +599,23 @@ namespace UnityEngine
 	{
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get; internal set; } = 1 / 30f;
-		public static float unscaledDeltaTime { get { return 1 / 30f; } }
 		public static float time { get { return (float)EngineHost.now; } }
-		public static float unscaledTime { get { return EngineHost.frame / 30f; } }
-		public static int frameCount { get { return EngineHost.frame; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { EngineHost.Out.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogException(Exception exception) { EngineHost.Error(exception); }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.down.Contains(key); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -857,7 +684,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return D.ContainsKey(key); }
 		public static void DeleteKey(string key) { D.Remove(key); }
-		public static void DeleteAll() { D.Clear(); }
 		public static int GetInt(string key, int defaultValue = 0) { object v; return D.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { object v; return D.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { object v; return D.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
@@ -866,24 +692,19 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { D[key] = value ?? ""; }
 	}
 
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(10) };
 
-		public string url { get; }
 		public string text { get; } = "";
 		public string error { get; }
-		public byte[] bytes { get; } = new byte[0];
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-		public override bool keepWaiting { get { return false; } }
 
 		public WWW(string url) : this(url, null) { }
 
 		// A real request, finished before the constructor returns; GAME_SERVER replaces scheme, host and port.
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			try
 			{
 				string u = url, gs = Environment.GetEnvironmentVariable("GAME_SERVER");
@@ -893,17 +714,13 @@ namespace UnityEngine
 					u = gs.TrimEnd('/') + (j < 0 ? "" : u.Substring(j));
 				}
 				HttpResponseMessage r = (form == null ? http.GetAsync(u) : http.PostAsync(u, new FormUrlEncodedContent(form.fields))).GetAwaiter().GetResult();
-				bytes = r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-				text = Encoding.UTF8.GetString(bytes);
+				text = Encoding.UTF8.GetString(r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult());
 				if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 			}
 			catch (Exception e) { error = (e.InnerException ?? e).Message; }
 		}
 
 		public static string EscapeURL(string s) { return System.Web.HttpUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return System.Web.HttpUtility.UrlDecode(s); }
-
-		public void Dispose() { }
 	}
 
 	public class WWWForm
@@ -911,47 +728,38 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 	}
 
 	public class TextAsset : Object
 	{
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources
 	{
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-		// Text files from the output's Resources folder (src/Resources); GameObjects are the player's prefabs by name.
-		static Object Load(string path, Type t)
+		// Text files from the output's Resources folder (src/Resources).
+		public static T Load<T>(string path) where T : Object
 		{
-			if (t.IsAssignableFrom(typeof(TextAsset)))
+			if (typeof(T).IsAssignableFrom(typeof(TextAsset)))
 				foreach (string ext in new[] { ".txt", ".csv" })
 				{
 					string f = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-					if (File.Exists(f)) return new TextAsset(File.ReadAllText(f)) { name = Path.GetFileName(path) };
+					if (File.Exists(f)) return new TextAsset(File.ReadAllText(f)) as T;
 				}
-			if (t.IsAssignableFrom(typeof(GameObject))) return EngineHost.assets.Find(g => g.name == Path.GetFileName(path));
 			return null;
 		}
 	}
 
 	public sealed class AudioClip : Object { }
 
-	public sealed class AudioSource : Behaviour
+	public sealed class AudioSource : Component
 	{
 		bool playing, paused;
 
 		public AudioClip clip { get; set; }
 		public bool mute { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
 		public bool isPlaying { get { return playing && !paused; } }
 
 		public void Play() { playing = clip != null; paused = false; }
@@ -959,33 +767,23 @@ namespace UnityEngine
 		public void Pause() { paused = true; }
 		public void UnPause() { paused = false; }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
-	public class Animator : Behaviour
+	public class Animator : Component
 	{
 		[NonSerialized] Dictionary<string, object> p = new Dictionary<string, object>();
-		public string state { get; private set; }
 
 		public void SetBool(string name, bool value) { p[name] = value; }
-		public bool GetBool(string name) { object v; return p.TryGetValue(name, out v) && (bool)v; }
-		public void SetInteger(string name, int value) { p[name] = value; }
-		public int GetInteger(string name) { object v; return p.TryGetValue(name, out v) ? (int)v : 0; }
-		public void SetFloat(string name, float value) { p[name] = value; }
-		public void SetTrigger(string name) { p[name] = true; }
-		public void ResetTrigger(string name) { p.Remove(name); }
-		public void Play(string stateName) { state = stateName; }
 	}
 
 	public class Renderer : Component
 	{
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingOrder { get; set; }
-		public bool enabled { get; set; } = true;
 	}
 
 	// A 2D collider is a box on its object's world position: offset plus size (1x1 unless a BoxCollider2D says otherwise).
-	public class Collider2D : Behaviour
+	public class Collider2D : Component
 	{
 		public Vector2 offset { get; set; }
 		public bool isTrigger { get; set; }
@@ -1004,12 +802,7 @@ namespace UnityEngine
 		internal override Vector2 Size { get { return size; } }
 	}
 
-	public sealed class Rigidbody2D : Component
-	{
-		public Vector2 velocity { get; set; }
-		public float gravityScale { get; set; } = 1f;
-		public bool isKinematic { get; set; }
-	}
+	public sealed class Rigidbody2D : Component { }
 
 	public struct Vector2
 	{
@@ -1017,11 +810,9 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
 
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 	}
 
 	public struct Vector3
@@ -1029,101 +820,46 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
-		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
-		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-
-		public override bool Equals(object o) { return o is Vector3 && (Vector3)o == this; }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
+	// Only Quaternion.identity is used, as Instantiate's rotation; nothing reads its value.
 	public struct Quaternion
 	{
-		public float x, y, z, w;
-
-		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
-
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
-		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public static class Random
 	{
 		static System.Random r = new System.Random();
 
-		public static void InitState(int seed) { r = new System.Random(seed); }
-		public static float value { get { return (float)r.NextDouble(); } }
 		public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (float)r.NextDouble() * (maxInclusive - minInclusive); }
 		public static int Range(int minInclusive, int maxExclusive) { return minInclusive < maxExclusive ? r.Next(minInclusive, maxExclusive) : minInclusive; }
 	}
 
 	public sealed class SerializeField : Attribute { }
-	public sealed class HideInInspector : Attribute { }
-	public abstract class PropertyAttribute : Attribute { }
 
-	public class TooltipAttribute : PropertyAttribute
+	public class TooltipAttribute : Attribute
 	{
-		public readonly string tooltip;
-		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+		public TooltipAttribute(string tooltip) { }
 	}
 
-	public class HeaderAttribute : PropertyAttribute
+	public sealed class RangeAttribute : Attribute
 	{
-		public readonly string header;
-		public HeaderAttribute(string header) { this.header = header; }
-	}
-
-	public sealed class RangeAttribute : PropertyAttribute
-	{
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 
 	public sealed class AddComponentMenu : Attribute
@@ -1134,14 +870,12 @@ namespace UnityEngine
 	// The Android bridge: the activity and content resolver are blank objects; Secure.getString answers DEVICE_ID.
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		public AndroidJavaObject(string className) { }
 
 		public void Dispose() { }
 		public FieldType GetStatic<FieldType>(string fieldName) { return Answer<FieldType>(fieldName); }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Answer<ReturnType>(methodName); }
-		public void Call(string methodName, params object[] args) { }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Answer<ReturnType>(methodName); }
-		public void CallStatic(string methodName, params object[] args) { }
 
 		static T Answer<T>(string name)
 		{
@@ -1160,11 +894,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
-
 	// Loads happen at the end of the current frame (EngineHost.LoadScene through the player's scene table).
 	public static class SceneManager
 	{
@@ -1175,8 +904,6 @@ namespace UnityEngine.SceneManagement
 			LoadScene(sceneName);
 			return new AsyncOperation();
 		}
-
-		public static Scene GetActiveScene() { return new Scene { name = EngineHost.ActiveScene }; }
 	}
 }
 
