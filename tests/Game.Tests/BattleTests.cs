@@ -1,25 +1,26 @@
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class BattleTests
 {
 	// A new save owning rare hero 1 at the given level, god 1 at godLevel, in the Village with the god list open.
 	static void ToGodList(int heroLevel, int godLevel)
 	{
-		Harness.Start();
+		Start();
 		StatController.instance.SetPrefs("LevelRareHero1", heroLevel);
 		StatController.instance.SetPrefs("godMonsterLevel1", godLevel);
 		HeroInfoManager.Instance.HeroStatLoad();
-		Harness.GoVillage();
-		Harness.Run("click NavigationManager GodBattlePopOpen");
+		GoVillage();
+		Run("click NavigationManager GodBattlePopOpen");
 	}
 
 	// Runs the battle until the result popup opens (at most 120 s).
 	static string Fight()
 	{
-		for (int i = 0; i < 120 && !Harness.Run("show gameOverPopupContents").StartsWith("gameOverPopupContents active"); i++)
-			Harness.Run("wait 1");
-		return Harness.Run("show gameOverPopupContents");
+		for (int i = 0; i < 120 && !Run("show gameOverPopupContents").StartsWith("gameOverPopupContents active"); i++)
+			Run("wait 1");
+		return Run("show gameOverPopupContents");
 	}
 
 	static BattleStageManager Stage() { return GameObject.Find("BattleStageManager").GetComponent<BattleStageManager>(); }
@@ -29,19 +30,19 @@ public class BattleTests
 	{
 		ToGodList(1, 1);
 		int gold = CoinManager.Instance.Coins, stones = CoinManager.Instance.Stones, rubys = CoinManager.Instance.Rubys;
-		Assert.Contains("battleCostLabel active text=\"10000\"", Harness.Run("show battleList1"));
-		Harness.Run("click battleList1 GoGodBattle");
-		Assert.Equal("Battle", Harness.Run("scene"));
+		Assert.Contains("battleCostLabel active text=\"10000\"", Run("show battleList1"));
+		Run("click battleList1 GoGodBattle");
+		Assert.Equal("Battle", Run("scene"));
 		Assert.Equal(gold - 10000, CoinManager.Instance.Coins);
 		Assert.Contains("You Win!", Fight());
 		Assert.Equal("win", Stage().battleResult);
 		Assert.Equal(stones + 6, CoinManager.Instance.Stones);
 		Assert.Equal(rubys, CoinManager.Instance.Rubys);
-		Assert.Equal("2", Harness.Run("prefs godMonsterLevel1"));
-		Assert.Equal("0", Harness.Run("prefs godMonsterClear1"));
-		Assert.Equal("1", Harness.Run("prefs bossKillNowAchiv"));
-		Harness.Run("wait 6");
-		Assert.Equal("Village", Harness.Run("scene"));
+		Assert.Equal("2", Pref("godMonsterLevel1"));
+		Assert.Equal("0", Pref("godMonsterClear1"));
+		Assert.Equal("1", Pref("bossKillNowAchiv"));
+		Run("wait 6");
+		Assert.Equal("Village", Run("scene"));
 	}
 
 	[Fact]
@@ -49,17 +50,17 @@ public class BattleTests
 	{
 		ToGodList(300, 30);
 		int stones = CoinManager.Instance.Stones, rubys = CoinManager.Instance.Rubys;
-		Harness.Run("click battleList1 GoGodBattle");
+		Run("click battleList1 GoGodBattle");
 		Assert.Contains("resultGetRuby active text=\"100\"", Fight());
 		Assert.Equal(stones + 35, CoinManager.Instance.Stones);
 		Assert.Equal(rubys + 100, CoinManager.Instance.Rubys);
-		Assert.Equal("30", Harness.Run("prefs godMonsterLevel1"));
-		Assert.Equal("1", Harness.Run("prefs godMonsterClear1"));
+		Assert.Equal("30", Pref("godMonsterLevel1"));
+		Assert.Equal("1", Pref("godMonsterClear1"));
 
-		Harness.Run("wait 6");
-		Harness.Run("click NavigationManager GodBattlePopOpen");
-		Assert.Contains("battleCostLabel active text=\"1000\"", Harness.Run("show battleList1"));
-		Harness.Run("click battleList1 GoGodBattle");
+		Run("wait 6");
+		Run("click NavigationManager GodBattlePopOpen");
+		Assert.Contains("battleCostLabel active text=\"1000\"", Run("show battleList1"));
+		Run("click battleList1 GoGodBattle");
 		stones = CoinManager.Instance.Stones;
 		Assert.Contains("You Win!", Fight());
 		Assert.Equal(stones + Stage().DefeatStonePoint, CoinManager.Instance.Stones);
@@ -71,28 +72,28 @@ public class BattleTests
 	{
 		ToGodList(1, 1);
 		int stones = CoinManager.Instance.Stones;
-		Harness.Run("click battleList10 GoGodBattle");
+		Run("click battleList10 GoGodBattle");
 		Assert.Contains("You Lost~", Fight());
 		Assert.Equal("lose", Stage().battleResult);
 		Assert.Equal(stones + Stage().DefeatStonePoint, CoinManager.Instance.Stones);
 		Assert.InRange(Stage().DefeatStonePoint, 1, 3);
-		Assert.Equal("1", Harness.Run("prefs godMonsterLevel10"));
-		Assert.Contains("heroAmountNumLabel active text=\"0\"", Harness.Run("show BattleHeroManager"));
+		Assert.Equal("1", Pref("godMonsterLevel10"));
+		Assert.Contains("heroAmountNumLabel active text=\"0\"", Run("show BattleHeroManager"));
 	}
 
 	[Fact]
 	public void SpeedUpSpendsAChargeAndLeaving()
 	{
 		ToGodList(1, 1);
-		Harness.Run("click battleList1 GoGodBattle");
-		Harness.Run("wait 1");
-		Harness.Run("click BattleStageManager SpeedUpStart");
+		Run("click battleList1 GoGodBattle");
+		Run("wait 1");
+		Run("click BattleStageManager SpeedUpStart");
 		Assert.Equal(2f, Time.timeScale);
-		Assert.Equal("2", Harness.Run("prefs speedUpNowNumSaved"));
-		Harness.Run("click BattleStageManager SpeedUpStart");
-		Assert.Equal("2", Harness.Run("prefs speedUpNowNumSaved"));
-		Harness.Run("click BattleStageManager ExitBattleStage");
-		Assert.Equal("Village", Harness.Run("scene"));
+		Assert.Equal("2", Pref("speedUpNowNumSaved"));
+		Run("click BattleStageManager SpeedUpStart");
+		Assert.Equal("2", Pref("speedUpNowNumSaved"));
+		Run("click BattleStageManager ExitBattleStage");
+		Assert.Equal("Village", Run("scene"));
 		Assert.Equal(1f, Time.timeScale);
 	}
 
@@ -101,16 +102,16 @@ public class BattleTests
 	{
 		ToGodList(1, 1);
 		StatController.instance.SetPrefs("speedUpNowNumSaved", 0);
-		Harness.Run("click battleList1 GoGodBattle");
-		Harness.Run("wait 1");
-		Harness.Run("key escape");
-		Assert.StartsWith("exitPopupObject active", Harness.Run("show exitPopupObject"));
-		Harness.Run("click BattleStageManager SpeedUpStart");
-		Assert.StartsWith("adViewCheckPop active", Harness.Run("show adViewCheckPop"));
-		Harness.Run("click BattleStageManager ClickChageSpeedUp");
-		Harness.Run("wait 0.1");
-		Assert.Equal("3", Harness.Run("prefs speedUpNowNumSaved"));
-		Assert.Equal("3", Harness.Run("show speedUpCountNowLabel").Split('"')[1]);
+		Run("click battleList1 GoGodBattle");
+		Run("wait 1");
+		Run("key escape");
+		Assert.StartsWith("exitPopupObject active", Run("show exitPopupObject"));
+		Run("click BattleStageManager SpeedUpStart");
+		Assert.StartsWith("adViewCheckPop active", Run("show adViewCheckPop"));
+		Run("click BattleStageManager ClickChageSpeedUp");
+		Run("wait 0.1");
+		Assert.Equal("3", Pref("speedUpNowNumSaved"));
+		Assert.Equal("3", Run("show speedUpCountNowLabel").Split('"')[1]);
 		Assert.Equal(1f, Time.timeScale);
 	}
 }

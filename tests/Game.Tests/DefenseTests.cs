@@ -1,14 +1,15 @@
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class DefenseTests
 {
 	static void ToDefense()
 	{
-		Harness.Start();
-		Harness.GoVillage();
-		Harness.Run("click NavigationManager GoDefecse");
-		Assert.Equal("Defense", Harness.Run("scene"));
+		Start();
+		GoVillage();
+		Run("click NavigationManager GoDefecse");
+		Assert.Equal("Defense", Run("scene"));
 	}
 
 	// Waits for an enemy of the tag to walk into the hit box, swings, and tells whether the swing killed it.
@@ -20,10 +21,10 @@ public class DefenseTests
 			foreach (GameObject e in GameObject.FindGameObjectsWithTag(tag))
 				if (Mathf.Abs(e.transform.position.x - x) < 0.4f)
 				{
-					Harness.Run("click HeroDefenseManager " + action);
+					Run("click HeroDefenseManager " + action);
 					return e == null;
 				}
-			Harness.Run("wait 0.03");
+			Run("wait 0.03");
 		}
 		return false;
 	}
@@ -44,7 +45,7 @@ public class DefenseTests
 	{
 		ToDefense();
 		Assert.Null(EngineHost.FindAny("heroDamageEffect(Clone)"));
-		Harness.Run("wait 3");
+		Run("wait 3");
 		Assert.NotNull(EngineHost.FindAny("heroDamageEffect(Clone)"));
 	}
 
@@ -52,9 +53,9 @@ public class DefenseTests
 	public void GameOverAndBackToTheVillage()
 	{
 		ToDefense();
-		Harness.Run("click DefenseStageManager GameOverOpen");
-		Assert.StartsWith("gameOverPopup active", Harness.Run("show gameOverPopup"));
-		Harness.Run("click DefenseStageManager GoVillage");
-		Assert.Equal("Village", Harness.Run("scene"));
+		Run("click DefenseStageManager GameOverOpen");
+		Assert.StartsWith("gameOverPopup active", Run("show gameOverPopup"));
+		Run("click DefenseStageManager GoVillage");
+		Assert.Equal("Village", Run("scene"));
 	}
 }

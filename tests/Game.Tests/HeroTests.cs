@@ -3,21 +3,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class HeroTests
 {
-	// The prefs are an earlier session's save: the game is relaunched on them, then the guest start goes to the Village.
-	static HeroManager Village(params string[] prefs)
-	{
-		Harness.Start();
-		for (int i = 0; i < prefs.Length; i += 2) StatController.instance.SetPrefs(prefs[i], int.Parse(prefs[i + 1]));
-		Harness.Restart();
-		Harness.GoVillage();
-		return GameObject.Find("HeroManager").GetComponent<HeroManager>();
-	}
-
-	static string Run(string line) { return Harness.Run(line); }
-	static string Pref(string key) { return Harness.Run("prefs " + key); }
+	static HeroManager Village(params string[] prefs) { Harness.Village(prefs); return Get<HeroManager>("HeroManager"); }
 	static int Heroes(int tier) { return GameObject.FindGameObjectsWithTag("hero" + tier).Length; }
 	static string SpawnBank() { return GameObject.Find("spawnNowAvailibleNumLabel").GetComponent<UILabel>().text; }
 
@@ -85,10 +75,10 @@ public class HeroTests
 		Assert.Equal(2, HeroInfoManager.Instance.heroesGetNum);
 		Assert.Equal("1", Pref("evolutionNowAchiv"));
 		Assert.Equal("1/10", heroes.heroCountLabel.text);
-		Assert.True(EngineHost.FindAny("NewHeroPopUp").activeSelf);
+		Assert.True(Active("NewHeroPopUp"));
 		// Any popup opening closes it.
 		Run("click NavigationManager ItemsPopOpen");
-		Assert.False(EngineHost.FindAny("NewHeroPopUp").activeSelf);
+		Assert.False(Active("NewHeroPopUp"));
 	}
 
 	[Fact]
@@ -103,7 +93,7 @@ public class HeroTests
 		Assert.Equal("1", Pref("LevelHero2"));
 		Assert.Equal("3", Pref("ClearHeroLevel"));
 		Assert.Equal(2, heroes.heroAmountNow);
-		Assert.False(EngineHost.FindAny("NewHeroPopUp").activeSelf);
+		Assert.False(Active("NewHeroPopUp"));
 	}
 
 	[Fact]
@@ -195,8 +185,8 @@ public class HeroTests
 		Run("click HeroSpawnManager HeroSpawnAction");
 		Run("click HeroSpawnManager HeroSpawnAction");
 		Assert.Equal("3", Pref("spawnNowNumSaved"));
-		Harness.Restart();
-		Harness.GoVillage();
+		Restart();
+		GoVillage();
 		Assert.Equal("3", SpawnBank());
 	}
 }

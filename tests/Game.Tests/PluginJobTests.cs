@@ -4,21 +4,21 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class PluginJobTests
 {
-	static string Run(string line) { return Harness.Run(line); }
 	static int Pref(string key) { return StatController.instance.GetPrefsInt(key); }
 
 	[Fact]
 	public void LoginConnectsThenEntersTheVillage()
 	{
-		Harness.Start();
+		Start();
 		Assert.Contains("Connected!", Run("click IntroManager LoginAction"));
 		Run("wait 1");
 		Assert.Equal("Village", Run("scene"));
 
-		Harness.Start();
+		Start();
 		GooglePlayConnection.TestFail = true;
 		GameObject failMsg = EngineHost.FindAny("loginFailMsg");
 		Assert.Contains("STATUS_NETWORK_ERROR_NO_DATA", Run("click IntroManager LoginAction"));
@@ -30,9 +30,9 @@ public class PluginJobTests
 	[Fact]
 	public void StoreLinksPrintTheirUrl()
 	{
-		Harness.Start();
+		Start();
 		Assert.Contains("details?id=com.raldavo.weapongirl", Run("click IntroManager GoWeaponGirl"));
-		Harness.GoVillage();
+		GoVillage();
 		Assert.Contains("details?id=com.raldavo.weapongirl", Run("click NavigationManager GoWeaponGirl"));
 		Assert.Contains("details?id=com.raldavo.herodefense", Run("click NavigationManager GoHe2"));
 		Assert.Contains("details?id=com.raldavo.heroevosp", Run("click NavigationManager GoReview"));
@@ -41,8 +41,8 @@ public class PluginJobTests
 	[Fact]
 	public void SoundButtonMutesAndUnmutes()
 	{
-		Harness.Start();
-		Harness.GoVillage();
+		Start();
+		GoVillage();
 		Run("click NavigationManager SettingPopOpen");
 		Assert.Contains("text=\"ON\"", Run("show SoundMuteButton"));
 		Run("click SoundMuteButton OnClick");
@@ -63,8 +63,8 @@ public class PluginJobTests
 	[Fact]
 	public void InAppPackBoughtUnpaidGrantsNothing()
 	{
-		Harness.Start();
-		Harness.GoVillage();
+		Start();
+		GoVillage();
 		Run("click ShopManager BuyStarterPack1");
 		Run("wait 0.1");
 		Assert.Equal(0, Pref("StarterPack1"));
@@ -74,8 +74,8 @@ public class PluginJobTests
 	[Fact]
 	public void RewardedAdRefillsDragonCharges()
 	{
-		Harness.Start();
-		Harness.GoVillage();
+		Start();
+		GoVillage();
 		EngineHost.LoadScene("PvpBattle");
 		Run("wait 0.1");
 		HeroInfoManager.Instance.fireCount = 0;
@@ -89,9 +89,9 @@ public class PluginJobTests
 	public void GiftMonsterPaysItsReward()
 	{
 		// With the ad-skip pack the gift comes by itself within 45 s and pays at once.
-		Harness.Start();
+		Start();
 		StatController.instance.SetPrefs("SpecialPack6", 1);
-		Harness.GoVillage();
+		GoVillage();
 		Run("wait 45.1");
 		GiftSystem gift = GameObject.Find("GiftSystem").GetComponent<GiftSystem>();
 		Assert.Equal("on", gift.giftMonCondition);
@@ -120,8 +120,8 @@ public class PluginJobTests
 	[Fact]
 	public void LeaderboardsAndAchievementsOpen()
 	{
-		Harness.Start();
-		Harness.GoVillage();
+		Start();
+		GoVillage();
 		Assert.Contains("leaderboards", Run("click NavigationManager OpenGPGSLeaderBoard"));
 		Assert.Contains("achievements", Run("click NavigationManager OpenGPGSAchievement"));
 		// The first speed-up unlocks achievement 4.

@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class PvpTests : IDisposable
 {
@@ -10,23 +11,19 @@ public class PvpTests : IDisposable
 
 	public void Dispose() { ServerTests.StopServer(server); }
 
-	static string Run(string line) { return Harness.Run(line); }
-	static string Pref(string key) { return Harness.Run("prefs " + key); }
-	static string Text(string name) { return EngineHost.FindAny(name).GetComponent<UILabel>().text; }
-	static bool Active(string name) { return EngineHost.FindAny(name).activeSelf; }
-	static string Sprite(string name) { return EngineHost.FindAny(name).GetComponent<UISprite>().spriteName; }
+	static string Sprite(string name) { return Get<UISprite>(name).spriteName; }
 	static HeroInfoManager Info { get { return HeroInfoManager.Instance; } }
 
 	// A player owning 8 basic and 6 rare heroes enters PvP from the Village, registering the nickname on the way.
 	static void Lounge(string nick = "Bob", string player = null, params string[] prefs)
 	{
 		Environment.SetEnvironmentVariable("PLAYER_ID", player);
-		Harness.Start();
+		Start();
 		StatController.instance.SetPrefs("ClearHeroLevel", 8);
 		for (int i = 1; i <= 6; i++) StatController.instance.SetPrefs("LevelRareHero" + i, 1);
-		for (int i = 0; i < prefs.Length; i += 2) StatController.instance.SetPrefs(prefs[i], int.Parse(prefs[i + 1]));
+		SetPrefs(prefs);
 		Info.HeroStatLoad();
-		Harness.GoVillage();
+		GoVillage();
 		Run("click PvpLauncher HeroCountCheck");
 		Run("wait 0.1");
 		Run("type nickNameInput " + nick);
@@ -124,7 +121,7 @@ public class PvpTests : IDisposable
 		Assert.Equal(1, Info.fireCount);
 		Assert.Equal(1, Info.fireCountReduce);
 		Run("wait 1.1");
-		for (int i = 1; i <= 10; i++) Assert.True(EngineHost.FindAny("opphero" + i).GetComponent<tk2dUIProgressBar>().Value < 0.95f);
+		for (int i = 1; i <= 10; i++) Assert.True(Get<tk2dUIProgressBar>("opphero" + i).Value < 0.95f);
 	}
 
 	[Fact]

@@ -3,34 +3,22 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class RareHeroTests
 {
-	// The prefs are an earlier session's save: the game is relaunched on them, then the guest start goes to the Village.
-	static RareHeroManager Village(params string[] prefs)
-	{
-		Harness.Start();
-		for (int i = 0; i < prefs.Length; i += 2) StatController.instance.SetPrefs(prefs[i], int.Parse(prefs[i + 1]));
-		Harness.Restart();
-		Harness.GoVillage();
-		return GameObject.Find("RareHeroManager").GetComponent<RareHeroManager>();
-	}
-
 	static string[] Owned(int count)
 	{
 		return Enumerable.Range(1, count).SelectMany(n => new[] { "LevelRareHero" + n, "1" }).ToArray();
 	}
 
-	static string Run(string line) { return Harness.Run(line); }
-	static string Pref(string key) { return Harness.Run("prefs " + key); }
-	static bool Active(string name) { return EngineHost.FindAny(name).activeSelf; }
-	static string Town(string slot) { return EngineHost.FindAny("townHero_" + slot).GetComponent<tk2dSprite>().spriteName; }
-	static T Get<T>(string name) where T : Component { return EngineHost.FindAny(name).GetComponent<T>(); }
+	static string Town(string slot) { return Get<tk2dSprite>("townHero_" + slot).spriteName; }
 
 	[Fact]
 	public void SummonARareHeroForFiftyStones()
 	{
-		RareHeroManager rare = Village();
+		Village();
+		RareHeroManager rare = Get<RareHeroManager>("RareHeroManager");
 		Run("click NavigationManager RareHeroPopOpen");
 		Run("click RareHeroPopUp ClickSummonButton");
 		Run("wait 0.3");

@@ -9,6 +9,7 @@ using System.Net.Sockets;
 using I2.Loc;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class ServerTests : IDisposable
 {
@@ -45,14 +46,10 @@ public class ServerTests : IDisposable
 	static void Village(string player = null)
 	{
 		Environment.SetEnvironmentVariable("PLAYER_ID", player);
-		Harness.Start();
-		Harness.GoVillage();
+		Start();
+		GoVillage();
 	}
 
-	static string Run(string line) { return Harness.Run(line); }
-	static string Pref(string key) { return Harness.Run("prefs " + key); }
-	static string Text(string name) { return EngineHost.FindAny(name).GetComponent<UILabel>().text; }
-	static bool Active(string name) { return EngineHost.FindAny(name).activeSelf; }
 	static string T(string term) { return ScriptLocalization.Get(term); }
 	static int Rubys { get { return (int)CoinManager.Instance.Rubys; } }
 	static int Stones { get { return (int)CoinManager.Instance.Stones; } }
@@ -256,7 +253,7 @@ public class ServerTests : IDisposable
 	public void ShopDataIsSentAndTheReceiptIsRefused()
 	{
 		Village();
-		ServerShopManager shop = EngineHost.FindAny("ServerShopManager").GetComponent<ServerShopManager>();
+		ServerShopManager shop = Get<ServerShopManager>("ServerShopManager");
 		shop.speedPack = 1;
 		Run("click ServerShopManager PurchaseAction");
 		Run("wait 0.1");
@@ -271,7 +268,7 @@ public class ServerTests : IDisposable
 	[Fact]
 	public void ServerTestGetsItsMatchReply()
 	{
-		Harness.Start();
+		Start();
 		string output = Run("click IntroManager CoroutineStart") + Run("wait 1");
 		Assert.Contains("데이터 저장이 완료되었습니다.", output);
 	}

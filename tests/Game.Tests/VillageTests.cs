@@ -2,26 +2,18 @@
 // power-ups, guardian call, mission reward, popups and tutorial, and the rules they rest on.
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 public class VillageTests
 {
-	static void Village(params string[] prefs)
-	{
-		Harness.Start();
-		for (int i = 0; i < prefs.Length; i += 2) StatController.instance.SetPrefs(prefs[i], int.Parse(prefs[i + 1]));
-		Harness.GoVillage();
-	}
-
-	static string Run(string line) { return Harness.Run(line); }
-	static string Pref(string key) { return Harness.Run("prefs " + key); }
-	static T Row<T>(string name) where T : Component { return EngineHost.FindAny(name).GetComponent<T>(); }
-	static bool Active(string name) { return EngineHost.FindAny(name).activeSelf; }
+	// Unlike Harness.Village, no relaunch: the prefs are set in Intro, then the guest start goes to the Village.
+	static void Village(params string[] prefs) { Start(); SetPrefs(prefs); GoVillage(); }
 
 	[Fact]
 	public void CurrencyLabelsShowBalancesWithCommas()
 	{
 		Village("SavedGold", "1234567", "SavedStone", "0");
-		NavigationManager nav = Row<NavigationManager>("NavigationManager");
+		NavigationManager nav = Get<NavigationManager>("NavigationManager");
 		Assert.Equal("1,234,567", nav.goldLabel.text);
 		Assert.Equal("4,000", nav.rubyLabel2.text);
 		Assert.Equal("", nav.stoneLabel.text);
@@ -39,7 +31,7 @@ public class VillageTests
 		// A restore writes the key straight into prefs: the wallet reads it, nothing writes an old value back.
 		StatController.instance.SetPrefs("SavedStone", 7);
 		Assert.Equal(7, CoinManager.Instance.Stones);
-		Harness.Restart();
+		Restart();
 		Assert.Equal("7", Pref("SavedStone"));
 	}
 
@@ -51,7 +43,7 @@ public class VillageTests
 		Run("click levelupList_1 LevelUpAction");
 		Assert.Equal("2", Pref("UpgradeLevelHero1"));
 		Assert.Equal("199900", Pref("SavedGold"));
-		LevelupListItem row = Row<LevelupListItem>("levelupList_1");
+		LevelupListItem row = Get<LevelupListItem>("levelupList_1");
 		Assert.Equal("2", row.heroLevelLabel.text);
 		Assert.Equal("102", row.pointForPurchaseLabel.text);
 		Assert.Equal(2, HeroInfoManager.Instance.heroLevelNum[0]);
@@ -65,9 +57,9 @@ public class VillageTests
 		Run("click levelupList_1 LevelUpAction");
 		Assert.Equal("1", Pref("UpgradeLevelHero1"));
 		Assert.Equal("50", Pref("SavedGold"));
-		Assert.False(Row<LevelupListItem>("levelupList_2").btLevelUp.activeSelf);
-		Assert.False(Row<LevelupListItem>("levelupList_3").btLevelUp.activeSelf);
-		Assert.Equal("hero_blank", Row<LevelupListItem>("levelupList_3").heroSprite.spriteName);
+		Assert.False(Get<LevelupListItem>("levelupList_2").btLevelUp.activeSelf);
+		Assert.False(Get<LevelupListItem>("levelupList_3").btLevelUp.activeSelf);
+		Assert.Equal("hero_blank", Get<LevelupListItem>("levelupList_3").heroSprite.spriteName);
 	}
 
 	[Fact]
@@ -89,8 +81,8 @@ public class VillageTests
 		Run("click itemList_amount PurchseItem");
 		Assert.Equal("2", Pref("item_amount"));
 		Assert.Equal("199000", Pref("SavedGold"));
-		Assert.Equal("12", Row<ItemListItems>("itemList_amount").nowNumLabel.text);
-		Assert.Equal(12, Row<ItemUpgradeManager>("ItemUpgradeManager").itemNowNum_HeroAmount);
+		Assert.Equal("12", Get<ItemListItems>("itemList_amount").nowNumLabel.text);
+		Assert.Equal(12, Get<ItemUpgradeManager>("ItemUpgradeManager").itemNowNum_HeroAmount);
 		// Ruby rows cost base + add*(L-1): the first buy of autoruby costs 100 - 5.
 		Run("click itemList_autoruby PurchseItem");
 		Assert.Equal("1", Pref("item_autoruby"));
@@ -103,10 +95,10 @@ public class VillageTests
 	{
 		Village("item_amount", "11", "item_cooltime", "24", "SavedGold", "999");
 		Run("click NavigationManager ItemsPopOpen");
-		ItemListItems amount = Row<ItemListItems>("itemList_amount");
+		ItemListItems amount = Get<ItemListItems>("itemList_amount");
 		Assert.True(amount.maxLevelInfo.activeSelf);
 		Assert.False(amount.purchaseBtObject.activeSelf);
-		Assert.True(Row<ItemListItems>("itemList_cooltime").maxLevelInfo.activeSelf);
+		Assert.True(Get<ItemListItems>("itemList_cooltime").maxLevelInfo.activeSelf);
 		Run("click itemList_count PurchseItem");
 		Assert.Equal("1", Pref("item_count"));
 		Assert.Equal("999", Pref("SavedGold"));
@@ -122,11 +114,11 @@ public class VillageTests
 		Assert.Equal("1", Pref("moveItemActivate"));
 		Assert.Equal("195000", Pref("SavedGold"));
 		Assert.True(Active("iconMoveController"));
-		Assert.True(Row<ItemListItems_Once>("itemList_move").purchasedLabel.activeSelf);
+		Assert.True(Get<ItemListItems_Once>("itemList_move").purchasedLabel.activeSelf);
 		Run("click MoveManager MoveOnOff");
 		Assert.Equal("off", Pref("moveOnOff"));
 		Assert.Equal("off", HeroInfoManager.Instance.moveCheck);
-		Assert.Equal("icon_move_off", Row<MoveManager>("MoveManager").iconSprite.spriteName);
+		Assert.Equal("icon_move_off", Get<MoveManager>("MoveManager").iconSprite.spriteName);
 		Run("click MoveManager MoveOnOff");
 		Assert.Equal("on", HeroInfoManager.Instance.moveCheck);
 	}
@@ -143,7 +135,7 @@ public class VillageTests
 		Assert.Equal("3", Pref("powerup_weapon"));
 		Assert.Equal("196800", Pref("SavedGold"));
 		Assert.Equal(30, HeroInfoManager.Instance.powerUpNowNum_Weapon);
-		Assert.Equal("1600", Row<PowerUpItemList>("powerUpList_weapon").upgradeCostLabel.text);
+		Assert.Equal("1600", Get<PowerUpItemList>("powerUpList_weapon").upgradeCostLabel.text);
 		Run("click powerUpList_gold PurchseItem");
 		Assert.Equal("3990", Pref("SavedRuby"));
 		Assert.Equal(5, HeroInfoManager.Instance.powerUpNowNum_Gold);
@@ -159,7 +151,7 @@ public class VillageTests
 	{
 		Village("powerup_armor", "10");
 		Run("click NavigationManager PowerUpPopOpen");
-		PowerUpItemList armor = Row<PowerUpItemList>("powerUpList_armor");
+		PowerUpItemList armor = Get<PowerUpItemList>("powerUpList_armor");
 		Assert.True(armor.maxLevelInfo.activeSelf);
 		Assert.False(armor.purchaseBtObject.activeSelf);
 		Assert.Equal(200, HeroInfoManager.Instance.powerUpNowNum_Armor);
@@ -182,7 +174,7 @@ public class VillageTests
 			if (level == 1) called = n;
 		}
 		Assert.Equal(1, sum);
-		Assert.Equal("1", Row<GuardianListItem>("guardianList_" + called).nowLevelLabel.text);
+		Assert.Equal("1", Get<GuardianListItem>("guardianList_" + called).nowLevelLabel.text);
 		Assert.True(Active("detailGuardian"));
 		Run("wait 1");
 		Assert.NotNull(GameObject.FindWithTag("big_guardian"));
@@ -201,7 +193,7 @@ public class VillageTests
 		Run("click NavigationManager GuardianPopOpen");
 		Run("click Pop_Guardian PurchaseCheckPopupOpen");
 		Assert.False(Active("messageGuardian"));
-		Assert.True(Row<GuardianListItem>("guardianList_4").maxLevelInfo.activeSelf);
+		Assert.True(Get<GuardianListItem>("guardianList_4").maxLevelInfo.activeSelf);
 		Assert.Equal(15, HeroInfoManager.Instance.guardianNowNum_4);
 	}
 
@@ -210,9 +202,9 @@ public class VillageTests
 	{
 		Village("spawnNowAchiv", "50");
 		Run("click NavigationManager MissionPopOpen");
-		MissionItemList row = Row<MissionItemList>("missionList_spawn");
+		MissionItemList row = Get<MissionItemList>("missionList_spawn");
 		Assert.True(row.bt_rewardOn.activeSelf);
-		Assert.False(Row<MissionItemList>("missionList_evolution").bt_rewardOn.activeSelf);
+		Assert.False(Get<MissionItemList>("missionList_evolution").bt_rewardOn.activeSelf);
 		Run("click missionList_spawn GetAchiveReward");
 		Assert.Equal("4030", Pref("SavedRuby"));
 		Assert.Equal("100", Pref("spawnMaxAchiv"));
