@@ -1,4 +1,4 @@
-// The start: boots the game, then runs the player's commands from standard input, one a line (DESIGN.md "The player").
+// The start: boots the game, then runs the player's commands from standard input, one a line (README, "The player's commands").
 using System;
 using UnityEngine;
 

@@ -85,6 +85,7 @@ public class GuardianPopUp : MonoBehaviour
                 StatController.instance.SetPrefs("guardian_" + randomInt.ToString(), newGuardianLevel);
                 guardianManagerScript.RefreshGuardianData();
                 CoinManager.Instance.RemoveRubys(200);
+                MissionManager.Instance.MissionDataSave("guardianCall", 1);
 
                 StartCoroutine(DetailPopUpOpen(randomInt));
 

@@ -37,11 +37,11 @@ public class RareHeroManager : MonoBehaviour {
 	void Start()
 	{
 		CheckRareHeroAmount();
-		RareHeroInTownAction();
 	}
 
 	/// <summary>
-	/// activatedHeroCheck holds the owned hero numbers from 1 upward in type order.
+	/// activatedHeroCheck holds the owned hero numbers from 1 upward in type order; the town
+	/// heroes are placed again from the new count.
 	/// </summary>
 	public void CheckRareHeroAmount()
 	{
@@ -64,6 +64,7 @@ public class RareHeroManager : MonoBehaviour {
 				countNum++;
 			}
 		}
+		RareHeroInTownAction();
 	}
 
 	// Reloads the rare levels (LevelRareHero{n}) and stats into HeroInfoManager.

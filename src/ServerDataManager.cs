@@ -58,6 +58,7 @@ public class ServerDataManager : MonoBehaviour
     public void DeviceChangeCheck()
     {
         GetAnroidID();
+        StartCoroutine(DeviceChangeCheckAction());
     }
 
     IEnumerator SendPushData()

@@ -619,7 +619,11 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+		// Reachable only while GAME_SERVER names the server; unset, the device is offline.
+		public static NetworkReachability internetReachability
+		{
+			get { return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
+		}
 
 		public static void OpenURL(string url) { EngineHost.Out.WriteLine("OpenURL " + url); }
 
@@ -703,16 +707,15 @@ namespace UnityEngine
 		public WWW(string url) : this(url, null) { }
 
 		// A real request, finished before the constructor returns; GAME_SERVER replaces scheme, host and port.
+		// Unset, nothing is sent and the request fails as offline.
 		public WWW(string url, WWWForm form)
 		{
 			try
 			{
 				string u = url, gs = Environment.GetEnvironmentVariable("GAME_SERVER");
-				if (!string.IsNullOrEmpty(gs))
-				{
-					int i = u.IndexOf("://"), j = u.IndexOfAny(new[] { '/', '?' }, i < 0 ? 0 : i + 3);
-					u = gs.TrimEnd('/') + (j < 0 ? "" : u.Substring(j));
-				}
+				if (string.IsNullOrEmpty(gs)) { error = "offline: GAME_SERVER is not set"; return; }
+				int i = u.IndexOf("://"), j = u.IndexOfAny(new[] { '/', '?' }, i < 0 ? 0 : i + 3);
+				u = gs.TrimEnd('/') + (j < 0 ? "" : u.Substring(j));
 				HttpResponseMessage r = (form == null ? http.GetAsync(u) : http.PostAsync(u, new FormUrlEncodedContent(form.fields))).GetAwaiter().GetResult();
 				text = Encoding.UTF8.GetString(r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult());
 				if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;

@@ -32,8 +32,15 @@ public class RareHeroTests
 		Assert.Equal(new[] { n }, rare.activatedHeroCheck);
 		Assert.Equal(1, HeroInfoManager.Instance.rareHeroLevelNum[n - 1]);
 		Run("click RareHeroPopUp ResultPopUpClose");
-		Run("click RareHeroPopUp ClickSummonButton");
-		Assert.Equal("400", Pref("SavedStone"));
+		while (rare.activatedHeroAmount < 2)
+		{
+			Run("click RareHeroPopUp ClickSummonButton");
+			Run("wait 0.3");
+			Run("click RareHeroPopUp ResultPopUpClose");
+		}
+		Assert.True(Active("townHero_Center") && Active("townHero_Left"));
+		Assert.Equal("nhero" + rare.activatedHeroCheck[0], Town("Center"));
+		Assert.Equal("nhero" + rare.activatedHeroCheck[1], Town("Left"));
 	}
 
 	[Fact]

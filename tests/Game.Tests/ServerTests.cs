@@ -1,6 +1,6 @@
 // Server jobs (issue 5) through the player, against the server stand-in started in-process on a free loopback port:
-// nickname, backup, restore-button state, restore, device change and id check, coupons, shop data and receipt,
-// ServerTest; then the rules (taken nickname, used coupon, no backup).
+// nickname, backup, restore-button state, restore, device check and change, coupons, shop data and receipt,
+// ServerTest, offline; then the rules (taken nickname, used coupon, no backup).
 using System;
 using System.IO;
 using System.Net;
@@ -180,22 +180,44 @@ public class ServerTests : IDisposable
 		Assert.Equal(gold, Pref("SavedGold"));
 	}
 
+	// The device check runs 5 s after the Village loads: another device than the backup's opens the popup.
 	[Fact]
 	public void DeviceChangeMovesTheIdToThisDevice()
 	{
 		Environment.SetEnvironmentVariable("DEVICE_ID", "oldphone");
 		Village();
 		Register("Bob");
-		string check = "/heroevo_server.php?Type=devicechecking&ID=player1&GID=";
-		Assert.Equal("Same_Device", Get(check + "oldphone"));
-		Assert.Equal("Other_Device", Get(check + "newphone"));
+		Run("wait 5");
+		Assert.False(Active("deviceCheckPopUp"));
 		Environment.SetEnvironmentVariable("DEVICE_ID", "newphone");
-		Run("click ServerDataManager DeviceChangeCheck");
-		Run("click NavigationManager DeviceCheckOpen");
+		Village();
+		Run("wait 5");
+		Assert.True(Active("deviceCheckPopUp"));
 		Run("click ServerDataManager DeviceChangeRun");
 		Assert.False(Active("deviceCheckPopUp"));
-		Assert.Equal("Same_Device", Get(check + "newphone"));
-		Assert.Equal("ID_NO", Get(check.Replace("player1", "nobody") + "newphone"));
+		Village();
+		Run("wait 5");
+		Assert.False(Active("deviceCheckPopUp"));
+		Environment.SetEnvironmentVariable("DEVICE_ID", "oldphone");
+		Village();
+		Run("wait 5");
+		Assert.True(Active("deviceCheckPopUp"));
+	}
+
+	// Offline, the scripts' own branches answer: nothing is granted or sent.
+	[Fact]
+	public void OfflineACouponAndABackupShowTheInternetMessage()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		Village();
+		int ruby = Rubys, stone = Stones;
+		Run("click NavigationManager DailyCouponPopOpen");
+		Coupon("dailyCouponInput", "ServerShopManager CouponInputAction", "DAY1");
+		Assert.Equal(T("coupon_checkinternet"), Text("dailyCouponMessage"));
+		Assert.Equal(ruby, Rubys);
+		Assert.Equal(stone, Stones);
+		Run("click ServerDataManager DataBackUpCheckPop");
+		Assert.Equal(T("coupon_checkinternet"), Text("nickNameGuideLabel"));
 	}
 
 	[Fact]

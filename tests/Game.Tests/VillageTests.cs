@@ -180,6 +180,10 @@ public class VillageTests
 		Assert.NotNull(GameObject.FindWithTag("big_guardian"));
 		Run("click NavigationManager GuardianPopClose");
 		Assert.True(GameObject.FindWithTag("big_guardian") == null);
+		Run("click NavigationManager MissionPopOpen");
+		MissionItemList row = Get<MissionItemList>("missionList_guardianCall");
+		Assert.Equal("1 / 1", row.missionCounter.text);
+		Assert.True(row.bt_rewardOn.activeSelf);
 	}
 
 	[Fact]
