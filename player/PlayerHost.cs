@@ -54,6 +54,17 @@ public static class PlayerHost
 				EngineHost.Tap(go);
 				EngineHost.RunFrame();
 				break;
+			case "drag":
+				if ((go = Active(arg, w)) == null) return;
+				string toName = a.Length > 2 ? a[2] : "";
+				GameObject to = EngineHost.FindOther(toName, go);
+				if (to == null) { w.WriteLine("no object " + toName); return; }
+				EngineHost.Tap(go);
+				EngineHost.pointer = to.transform.position;
+				EngineHost.Tap(go, "OnMouseDrag");
+				EngineHost.Tap(go, "OnMouseUp");
+				EngineHost.RunFrame();
+				break;
 			case "key":
 				if (arg != "escape") { w.WriteLine("no key " + arg); return; }
 				EngineHost.PressKey(KeyCode.Escape);

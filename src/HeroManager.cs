@@ -14,7 +14,7 @@ public class HeroManager : MonoBehaviour {
 	public int heroAmountMax;
 	public int limitHeroNum;
 
-	// Set by the caller before EvolutionHeroes: heroes of evolutionSourceNum already destroyed.
+	// Set by the caller before EvolutionHeroes: that many heroes of evolutionSourceNum already destroyed.
 	public int evolutionHeroAmount;
 	public int evolutionTargetNum;
 	public int evolutionSourceNum;
@@ -84,8 +84,10 @@ public class HeroManager : MonoBehaviour {
 			HeroInstantiate(evolutionSourceNum);
 		}
 
+		// Heroes of the source tier that were not given in evolutionHeroAmount stay counted.
+		int sourceHeroNum = StatController.instance.GetPrefsInt("LevelHero" + evolutionSourceNum);
 		int targetHeroNum = StatController.instance.GetPrefsInt("LevelHero" + evolutionTargetNum);
-		StatController.instance.SetPrefs("LevelHero" + evolutionSourceNum, remainHeroAmount);
+		StatController.instance.SetPrefs("LevelHero" + evolutionSourceNum, sourceHeroNum - evolutionHeroAmount + remainHeroAmount);
 		StatController.instance.SetPrefs("LevelHero" + evolutionTargetNum, targetHeroNum + newHeroAmount);
 		heroAmountNow -= newHeroAmount;
 		RefreshCountLabel();

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.SceneManagement, UnityEngine.UI), written from the calls the
 // game's scripts make, not from Unity's source: objects, components and the lifecycle messages found by reflection,
-// simulated frames of 1/30 s, Invoke, coroutines, 2D trigger boxes, scene loads through the player's scene table,
-// PlayerPrefs in a file (PLAYERPREFS_FILE), WWW as real HTTP (GAME_SERVER), the Android bridge answering DEVICE_ID.
+// simulated frames of 1/30 s, Invoke, coroutines, touches and the pointer, 2D trigger boxes, scene loads through the
+// player's scene table, PlayerPrefs in a file (PLAYERPREFS_FILE), WWW as real HTTP (GAME_SERVER), the Android bridge answering DEVICE_ID.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -106,9 +106,18 @@ namespace UnityEngine
 
 		public static void PressKey(KeyCode k) { keys.Add(k); }
 
-		public static void Tap(GameObject go)
+		// A touch: OnMouseDown, or OnMouseDrag and OnMouseUp while it lasts, on the object's scripts.
+		public static void Tap(GameObject go, string message = "OnMouseDown")
 		{
-			foreach (Component c in go.comps.ToArray()) Send(c, "OnMouseDown");
+			foreach (Component c in go.comps.ToArray()) Send(c, message);
+		}
+
+		// Input.mousePosition, in screen points.
+		public static Vector3 pointer;
+
+		public static GameObject FindOther(string name, GameObject not)
+		{
+			return scene.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy && g != not);
 		}
 
 		public static GameObject NewPrefab(string name) { return new GameObject(name, true); }
@@ -613,6 +622,16 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return EngineHost.down.Contains(key); }
+
+		public static Vector3 mousePosition { get { return EngineHost.pointer; } }
+	}
+
+	// The game's camera: the stand-in's screen shows the world one to one, so a screen point is the same world point.
+	public sealed class Camera : Component
+	{
+		public static Camera main { get; } = new Camera();
+
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }

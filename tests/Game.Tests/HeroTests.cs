@@ -1,4 +1,4 @@
-// Village hero jobs (issue 7): summon, auto-evolution and the new-hero popup, auto-spawn, auto-ruby, the hero-count label,
+// Village hero jobs (issues 7, 16): summon, auto-evolution and the new-hero popup, evolution by drag, auto-spawn, auto-ruby, the hero-count label,
 // and the village heroes wandering inside the walls; with the rules they rest on.
 using System.Linq;
 using UnityEngine;
@@ -94,6 +94,48 @@ public class HeroTests
 		Assert.Equal("3", Pref("ClearHeroLevel"));
 		Assert.Equal(2, heroes.heroAmountNow);
 		Assert.False(Active("NewHeroPopUp"));
+	}
+
+	[Fact]
+	public void DragAHeroOntoAnotherOfItsTierToEvolveThem()
+	{
+		Village();
+		Run("click NavigationManager ItemsPopOpen");
+		Run("drag Hero1(Clone) Hero1(Clone)");
+		Assert.Equal(2, Heroes(1));
+		Assert.Equal("2", Pref("LevelHero1"));
+		Run("click NavigationManager ItemsPopClose");
+		Run("drag Hero1(Clone) Hero1(Clone)");
+		Assert.Equal(0, Heroes(1));
+		Assert.Equal(1, Heroes(2));
+		Assert.Equal("0", Pref("LevelHero1"));
+		Assert.Equal("1", Pref("LevelHero2"));
+		Assert.Equal("2", Pref("ClearHeroLevel"));
+		Assert.True(Active("NewHeroPopUp"));
+		Assert.Equal("1", Pref("evolutionNowAchiv"));
+	}
+
+	// Another tier's hero is no target; a third hero of the tier stays counted; the last tier opens the final popup.
+	[Fact]
+	public void ADragMergesOnlyAPairBelowTheLastTier()
+	{
+		HeroManager heroes = Village("LevelHero1", "3", "LevelHero2", "1", "LevelHero30", "2", "ClearHeroLevel", "30");
+		HeroInfoManager.Instance.moveCheck = "off";
+		Run("wait 1.5");
+		GameObject[] tier1 = GameObject.FindGameObjectsWithTag("hero1");
+		for (int i = 0; i < 3; i++) tier1[i].transform.position = new Vector3(i - 1, 0, 0);
+		GameObject.Find("Hero2(Clone)").transform.position = new Vector3(0, 1, 0);
+		Run("drag Hero1(Clone) Hero2(Clone)");
+		Assert.Equal((0f, 1f), (tier1[0].transform.position.x, tier1[0].transform.position.y));
+		Assert.Equal(3, Heroes(1));
+		Run("drag Hero1(Clone) Hero1(Clone)");
+		Assert.Equal("1", Pref("LevelHero1"));
+		Assert.Equal("2", Pref("LevelHero2"));
+		Assert.Equal(5, heroes.heroAmountNow);
+		Run("drag Hero30(Clone) Hero30(Clone)");
+		Assert.True(Active("popUpFinalHero"));
+		Assert.Equal(2, Heroes(30));
+		Assert.Equal("2", Pref("LevelHero30"));
 	}
 
 	[Fact]
