@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.SceneManagement, UnityEngine.UI), written from the calls the
 // game's scripts make, not from Unity's source: objects, components and the lifecycle messages found by reflection,
 // simulated frames of 1/30 s, Invoke, coroutines, touches and the pointer, 2D trigger boxes, scene loads through the
-// player's scene table, PlayerPrefs in a file (PLAYERPREFS_FILE), WWW as real HTTP (GAME_SERVER), the Android bridge answering DEVICE_ID.
+// player's scene table, PlayerPrefs in a file (PLAYERPREFS_FILE), WWW as real HTTP (GAME_SERVER), the Android bridge
+// answering DEVICE_ID.
 using System;
 using System.Collections;
 using System.Collections.Generic;
