@@ -24,6 +24,9 @@ public class ServerDataManager : MonoBehaviour
 
     private string language;
 
+    // Set when one of the three backup or restore requests fails, so a later success does not cover it.
+    private bool resultFailed;
+
     private NavigationManager navigationManagerScript;
     private HeroManager heroManagerScript;
 
@@ -65,7 +68,7 @@ public class ServerDataManager : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            string GetURL = string.Format("http://raldavo.example/heroevo_shop.php?Type={0}&ID={1}&PushID={2}&Language={3}&Key={4}",
+            string GetURL = string.Format("https://raldavo.example/heroevo_shop.php?Type={0}&ID={1}&PushID={2}&Language={3}&Key={4}",
                    Uri.EscapeUriString("pushdata_upload"), Uri.EscapeUriString(ID), Uri.EscapeUriString(PushID), Uri.EscapeUriString(language), getMD5("KEY_SALT_PLACEHOLDER" + ID + "pushdata"));
 
             WWW www = new WWW(GetURL);
@@ -78,7 +81,7 @@ public class ServerDataManager : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            string GetURL = string.Format("http://raldavo.example/heroevo_shop.php?Type={0}&ID={1}&PushID={2}&Language={3}&Key={4}",
+            string GetURL = string.Format("https://raldavo.example/heroevo_shop.php?Type={0}&ID={1}&PushID={2}&Language={3}&Key={4}",
                    Uri.EscapeUriString("pushdataTest_upload"), Uri.EscapeUriString(ID), Uri.EscapeUriString(PushID), Uri.EscapeUriString(language), getMD5("KEY_SALT_PLACEHOLDER" + ID + "pushdata"));
 
             WWW www = new WWW(GetURL);
@@ -89,7 +92,7 @@ public class ServerDataManager : MonoBehaviour
 
     IEnumerator DeviceChangeCheckAction()
     {
-        string GetURL = String.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}&GID={2}",
+        string GetURL = String.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}&GID={2}",
             Uri.EscapeUriString("devicechecking"), Uri.EscapeUriString(ID), Uri.EscapeUriString(GID));
 
         WWW www = new WWW(GetURL);
@@ -118,7 +121,7 @@ public class ServerDataManager : MonoBehaviour
     {
         navigationManagerScript.DeviceCheckClose();
 
-        string GetURL = String.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}&GID={2}",
+        string GetURL = String.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}&GID={2}",
                     Uri.EscapeUriString("devicechange"), Uri.EscapeUriString(ID), Uri.EscapeUriString(GID));
 
         WWW www = new WWW(GetURL);
@@ -126,7 +129,7 @@ public class ServerDataManager : MonoBehaviour
 
     IEnumerator DeviceChangeResult()
     {
-        string GetURL = String.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}&AID={2}",
+        string GetURL = String.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}&AID={2}",
             Uri.EscapeUriString("devicechange"), Uri.EscapeUriString(ID), Uri.EscapeUriString(GID));
 
         WWW www = new WWW(GetURL);
@@ -153,7 +156,7 @@ public class ServerDataManager : MonoBehaviour
 
     IEnumerator RestoreButtonSetting()
     {
-        string GetURL = String.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
+        string GetURL = String.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
             Uri.EscapeUriString("idchecking"), Uri.EscapeUriString(ID));
 
         WWW www = new WWW(GetURL);
@@ -175,7 +178,7 @@ public class ServerDataManager : MonoBehaviour
 
     IEnumerator RestoreRunCheck()
     {
-        string GetURL = String.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
+        string GetURL = String.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
             Uri.EscapeUriString("restorerun"), Uri.EscapeUriString(ID));
 
         WWW www = new WWW(GetURL);
@@ -213,7 +216,7 @@ public class ServerDataManager : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
+            string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
                    Uri.EscapeUriString("idchecking"), Uri.EscapeUriString(ID));
 
             WWW www = new WWW(GetURL);
@@ -249,7 +252,7 @@ public class ServerDataManager : MonoBehaviour
     {
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
+            string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}",
                    Uri.EscapeUriString("idchecking"), Uri.EscapeUriString(ID));
 
             WWW www = new WWW(GetURL);
@@ -299,7 +302,7 @@ public class ServerDataManager : MonoBehaviour
             }
             else
             {
-                string urlNick = String.Format("http://raldavo.example/heroevo_server.php?Type={0}&NICK={1}&ID={2}&Key={3}",
+                string urlNick = String.Format("https://raldavo.example/heroevo_server.php?Type={0}&NICK={1}&ID={2}&Key={3}",
                    Uri.EscapeUriString("nickname_regist"), Uri.EscapeUriString(nickNametxt), Uri.EscapeUriString(ID), getMD5("KEY_SALT_PLACEHOLDER" + nickNametxt + ID));
 
                 WWW nickNameServerCheck = new WWW(urlNick);
@@ -355,6 +358,7 @@ public class ServerDataManager : MonoBehaviour
     void DataBackUpAction()
     {
         GetAnroidID();
+        resultFailed = false;
         navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_wait");
 
         StartCoroutine(DataBackUp_PlayerData());
@@ -377,7 +381,7 @@ public class ServerDataManager : MonoBehaviour
 
         int gameStart = StatController.instance.GetPrefsInt("GameStart");
 
-        string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type={0}&ID={1}&GID={2}&NICK={3}&Admob={4}&UserGold={5}&UserRuby={6}&UserStone={7}&UserMission={8}&GameStart={9}&Key={10}",
+        string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type={0}&ID={1}&GID={2}&NICK={3}&Admob={4}&UserGold={5}&UserRuby={6}&UserStone={7}&UserMission={8}&GameStart={9}&Key={10}",
                Uri.EscapeUriString("playerdata_upload"), Uri.EscapeUriString(ID), Uri.EscapeUriString(GID), Uri.EscapeUriString(userNickName),
             Uri.EscapeUriString(admobCheck), userGold, userRuby, userStone, Uri.EscapeUriString(userMission), gameStart, getMD5("KEY_SALT_PLACEHOLDER" + ID + admobCheck));
 
@@ -387,21 +391,23 @@ public class ServerDataManager : MonoBehaviour
 
         if (www.text == "insert_OK")
         {
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_insertok");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_insertok");
         }
 
         else if (www.text == "update_OK")
         {
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_updateok");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_updateok");
         }
 
         else if (www.text == "Key_Error")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_nokey");
         }
 
         else
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_fail");
         }
     }
@@ -563,7 +569,7 @@ public class ServerDataManager : MonoBehaviour
         }
         string randomRareHero_s = randomRareHero.ToString();
 
-        string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type_Game={0}&ID={1}&ClearHero={2}&LevelHero={3}&UpgradeHero={4}&RareHeroLevel={5}&PowerUpLevel={6}" +
+        string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type_Game={0}&ID={1}&ClearHero={2}&LevelHero={3}&UpgradeHero={4}&RareHeroLevel={5}&PowerUpLevel={6}" +
             "&GuardianLevel={7}&BossClear={8}&BossKill={9}&BossReward={10}&SlimeClearNum={11}&SlimeRewardNum={12}&GodMonLevel={13}&GodMonClear={14}&ClearDungeon={15}&DontEvo={16}" +
             "&RandomRareHero={17}&Key={18}",
                Uri.EscapeUriString("gamedata_upload"), Uri.EscapeUriString(ID), clearHero,
@@ -580,21 +586,23 @@ public class ServerDataManager : MonoBehaviour
 
         if (www.text == "insert_OK")
         {
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_insertok");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_insertok");
         }
 
         else if (www.text == "update_OK")
         {
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_updateok");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_updateok");
         }
 
         else if (www.text == "Key_Error")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_nokey");
         }
 
         else
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_fail");
         }
     }
@@ -630,7 +638,7 @@ public class ServerDataManager : MonoBehaviour
 
         int reviewRequest = StatController.instance.GetPrefsInt("reviewRequestCheck");
 
-        string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type_Item={0}&ID={1}&ItemUpgrade={2}&AutoSpawn={3}&AutoEvolution={4}&AutoRuby={5}" +
+        string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type_Item={0}&ID={1}&ItemUpgrade={2}&AutoSpawn={3}&AutoEvolution={4}&AutoRuby={5}" +
             "&SpeedItem={6}&MoveItem={7}&SpeedPackage={8}&BuyPackage={9}&ReviewRequest={10}&Key={11}",
                Uri.EscapeUriString("itemdata_upload"), Uri.EscapeUriString(ID), Uri.EscapeUriString(itemUpgrade),
             autoSpawn, autoEvolution, autoRuby, speedItem, moveItem, speedPackage, Uri.EscapeUriString(buyPackage_s), reviewRequest, getMD5("KEY_SALT_PLACEHOLDER" + ID + autoSpawn + speedItem));
@@ -641,21 +649,23 @@ public class ServerDataManager : MonoBehaviour
 
         if (www.text == "insert_OK")
         {
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_insertok");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_insertok");
         }
 
         else if (www.text == "update_OK")
         {
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_updateok");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_updateok");
         }
 
         else if (www.text == "Key_Error")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_nokey");
         }
 
         else
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_fail");
         }
     }
@@ -669,6 +679,7 @@ public class ServerDataManager : MonoBehaviour
     public void DataRestoreCheckPop()
     {
         GetAnroidID();
+        resultFailed = false;
 
         DataRestore_UserCall();
         navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_wait");
@@ -692,7 +703,7 @@ public class ServerDataManager : MonoBehaviour
 
     IEnumerator DataRestore_PlayerData() //유저정보 불러오기
     {
-        string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type_Restore_Player={0}&ID={1}&Key={2}",
+        string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type_Restore_Player={0}&ID={1}&Key={2}",
                Uri.EscapeUriString("playerdata_download"), Uri.EscapeUriString(ID), getMD5("RESTORE_KEY_SALT_PLACEHOLDER" + ID));
 
         WWW www = new WWW(GetURL);
@@ -701,12 +712,19 @@ public class ServerDataManager : MonoBehaviour
 
         if (www.text == "NoData")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_restore_nodata");
         }
 
         else if (www.text == "Key Error")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_nokey");
+        }
+        else if (!string.IsNullOrEmpty(www.error) || www.text.Split(';').Length < 6)
+        {
+            resultFailed = true;
+            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_fail");
         }
         else
         {
@@ -737,13 +755,13 @@ public class ServerDataManager : MonoBehaviour
 
             StatController.instance.SetPrefs("GameStart", int.Parse(dataDevide[5]));
 
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_gameover");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_gameover");
         }
     }
 
     IEnumerator DataRestore_GameData() //게임정보 불러오기
     {
-        string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type_Restore_Game={0}&ID={1}&Key={2}",
+        string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type_Restore_Game={0}&ID={1}&Key={2}",
                Uri.EscapeUriString("gamedata_download"), Uri.EscapeUriString(ID), getMD5("RESTORE_KEY_SALT_PLACEHOLDER" + ID));
 
         WWW www = new WWW(GetURL);
@@ -752,14 +770,21 @@ public class ServerDataManager : MonoBehaviour
 
         if (www.text == "NoData")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_restore_nodata");
         }
 
         else if (www.text == "Key Error")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_nokey");
         }
 
+        else if (!string.IsNullOrEmpty(www.error) || www.text.Split(';').Length < 16)
+        {
+            resultFailed = true;
+            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_fail");
+        }
         else
         {
             char deviceSplit = ';';
@@ -844,13 +869,13 @@ public class ServerDataManager : MonoBehaviour
                 StatController.instance.SetPrefs("RandomRareHero" + (i + 1), int.Parse(dataRandomRareHero[i]));
             }
 
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_gameover");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_gameover");
         }
     }
 
     IEnumerator DataRestore_ItemData() //아이템 정보 불러오기
     {
-        string GetURL = string.Format("http://raldavo.example/heroevo_server.php?Type_Restore_Item={0}&ID={1}&Key={2}",
+        string GetURL = string.Format("https://raldavo.example/heroevo_server.php?Type_Restore_Item={0}&ID={1}&Key={2}",
                Uri.EscapeUriString("itemdata_download"), Uri.EscapeUriString(ID), getMD5("RESTORE_KEY_SALT_PLACEHOLDER" + ID));
 
         WWW www = new WWW(GetURL);
@@ -859,12 +884,19 @@ public class ServerDataManager : MonoBehaviour
 
         if (www.text == "NoData")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_restore_nodata");
         }
 
         else if (www.text == "Key Error")
         {
+            resultFailed = true;
             navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_nokey");
+        }
+        else if (!string.IsNullOrEmpty(www.error) || www.text.Split(';').Length < 9)
+        {
+            resultFailed = true;
+            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_fail");
         }
         else
         {
@@ -896,7 +928,7 @@ public class ServerDataManager : MonoBehaviour
 
             StatController.instance.SetPrefs("reviewRequestCheck", int.Parse(dataDevideOne[8]));
 
-            navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_gameover");
+            if (!resultFailed) navigationManagerScript.resultPopUpMessage.text = ScriptLocalization.Get("server_result_gameover");
         }
     }
 

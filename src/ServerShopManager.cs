@@ -59,11 +59,13 @@ public class ServerShopManager : MonoBehaviour {
     {
         ID = SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.player.playerId;
 
-        AndroidJavaClass clazz = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = clazz.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
-        AndroidJavaClass clazz1 = new AndroidJavaClass("android.provider.Settings$Secure");
-        GID = clazz1.CallStatic<string>("getString", new object[] { contentResolver, "android_id" });
+        using (AndroidJavaClass clazz = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject currentActivity = clazz.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver"))
+        using (AndroidJavaClass clazz1 = new AndroidJavaClass("android.provider.Settings$Secure"))
+        {
+            GID = clazz1.CallStatic<string>("getString", new object[] { contentResolver, "android_id" });
+        }
     }
 
     //구매상품 전송하기

@@ -170,13 +170,18 @@ public class ServerTests : IDisposable
 	}
 
 	[Fact]
-	public void RestoreWithoutBackupGetsNoData()
+	public void RestoreWithoutBackupOrServerChangesNothing()
 	{
 		Village("nobody");
 		string gold = Pref("SavedGold");
 		Run("click ServerDataManager DataRestoreCheckPop");
 		Run("wait 0.1");
 		Assert.Equal(T("server_result_restore_nodata"), Text("resultPopUpMessage"));
+		Assert.Equal(gold, Pref("SavedGold"));
+		server.Dispose();
+		Run("click ServerDataManager DataRestoreCheckPop");
+		Run("wait 0.1");
+		Assert.Equal(T("server_result_fail"), Text("resultPopUpMessage"));
 		Assert.Equal(gold, Pref("SavedGold"));
 	}
 
