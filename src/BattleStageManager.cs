@@ -280,8 +280,8 @@ public class BattleStageManager : MonoBehaviour {
     // 포인트 콤마 함수
     public string GetCommaText(int number)
     {
-        // With "#,###" a value of 0 formats as an empty string, and 12345 gives "12,345".
-        return string.Format("{0:#,###}", number);
+        // With "#,##0" a value of 0 formats as "0", and 12345 gives "12,345".
+        return string.Format("{0:#,##0}", number);
     }
 
     // 몬스터 사망하면 게임 오버 팝업 팝업터

@@ -44,12 +44,12 @@ public class DefenseStageManager : MonoBehaviour
         //골드와 루비에 상단에 표시 -끝//
     }
     /// <summary>
-    /// The "#,###" format prints an empty string for zero, so an empty wallet shows a blank label;
+    /// The "#,##0" format prints "0" for zero, so an empty wallet shows 0;
     /// 1234567 becomes "1,234,567".
     /// </summary>
     public string GetCommaText(int number)
     {
-        return string.Format("{0:#,###}", number);
+        return string.Format("{0:#,##0}", number);
     }
     public void GoVillage()
     {

@@ -156,11 +156,11 @@ public class DungeonStageManager : MonoBehaviour
             //영웅카운트 -끝//
     }
     /// <summary>
-    /// Zero prints as an empty string with this format.
+    /// Zero prints as "0" with this format.
     /// </summary>
     public string GetCommaText(int number)
     {
-        return string.Format("{0:#,###}", number);
+        return string.Format("{0:#,##0}", number);
     }
     public void OpenExitPopUp()
     {

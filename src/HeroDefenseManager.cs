@@ -48,10 +48,11 @@ public class HeroDefenseManager : MonoBehaviour
     {       
         // Scale x of 1 and offset -0.2 face left; the right attack uses -1 and 0.2.
         FlipCharacter(1, -0.2f);
+        StopCoroutine("ResetHeroSprite");
         StartCoroutine("ResetHeroSprite");
         attackLeftScript.enemyCheckCondition = "check";
-        // Repeated taps start overlapping reset coroutines, and the first to finish closes the
-        // window early.
+        // A repeated tap stops the earlier reset, so the newest attack keeps its whole window.
+        StopCoroutine("ResetAttackLeftCondition");
         StartCoroutine("ResetAttackLeftCondition");
     }
     IEnumerator ResetAttackLeftCondition()
@@ -63,8 +64,10 @@ public class HeroDefenseManager : MonoBehaviour
     public void AttackRightAction()
     {       
         FlipCharacter(-1, 0.2f);
+        StopCoroutine("ResetHeroSprite");
         StartCoroutine("ResetHeroSprite");
         attackRightScript.enemyCheckCondition = "check";
+        StopCoroutine("ResetAttackRightCondition");
         StartCoroutine("ResetAttackRightCondition");
     }
     IEnumerator ResetAttackRightCondition()

@@ -412,7 +412,7 @@ public class PvpManager : MonoBehaviour
 	
 	public string GetCommaText (int number)
 	{
-		return string.Format ("{0:#,###}", number);
+		return string.Format ("{0:#,##0}", number);
 	}
 	
 	void Update ()

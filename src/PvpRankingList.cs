@@ -72,7 +72,7 @@ public class PvpRankingList : MonoBehaviour
 
 	public string GetCommaText (int number)
 	{
-		return string.Format ("{0:#,###}", number);
+		return string.Format ("{0:#,##0}", number);
 	}
 	
 	private void Update ()

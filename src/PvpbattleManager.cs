@@ -315,12 +315,12 @@ public class PvpBattleManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Custom format "#,###" prints nothing for 0, so a zero balance shows as an empty label;
+	/// Custom format "#,##0" prints "0" for 0, so a zero balance shows as 0;
 	/// 1234567 shows as "1,234,567".
 	/// </summary>
 	public string GetCommaText (int number)
 	{
-		return string.Format ("{0:#,###}", number);
+		return string.Format ("{0:#,##0}", number);
 	}
 	
 	void Update ()

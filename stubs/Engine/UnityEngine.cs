@@ -541,6 +541,10 @@ namespace UnityEngine
 
 		public void CancelInvoke() { foreach (Inv v in EngineHost.invs) if (ReferenceEquals(v.mb, this)) v.dead = true; }
 
+		public void CancelInvoke(string methodName) { foreach (Inv v in EngineHost.invs) if (ReferenceEquals(v.mb, this) && v.m == methodName) v.dead = true; }
+
+		public bool IsInvoking(string methodName) { return EngineHost.invs.Exists(v => ReferenceEquals(v.mb, this) && v.m == methodName && !v.dead); }
+
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!go.activeInHierarchy)
@@ -559,7 +563,15 @@ namespace UnityEngine
 			MethodInfo m = EngineHost.Method(GetType(), methodName, false);
 			IEnumerator e = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[1]) as IEnumerator;
 			if (e == null) { EngineHost.Out.WriteLine("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return StartCoroutine(e);
+			Coroutine c = StartCoroutine(e);
+			if (c != null) c.name = methodName;
+			return c;
+		}
+
+		// Stops the coroutines started by this name (not those started by an IEnumerator).
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine c in EngineHost.cos) if (ReferenceEquals(c.mb, this) && c.name == methodName) c.done = true;
 		}
 
 		public void StopCoroutine(IEnumerator routine)
@@ -572,6 +584,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour mb;
 		internal IEnumerator root;
+		internal string name;
 		internal bool done;
 		internal double until;
 		internal int frame;
