@@ -27,7 +27,7 @@ public class GoldAnimation : MonoBehaviour
         gameObject.transform.DOJump(new Vector3(jumpX, jumpY, 0f), randomTime, 1, 1f).SetEase(Ease.InOutQuad).SetRelative();
 
         float scaleXY = Random.Range(-0.3f, 0.5f);
-        gameObject.transform.DOScale(new Vector3(scaleXY, scaleXY, 0f), 0.3f).SetEase(Ease.InOutQuint).SetLoops(1, LoopType.Yoyo).SetRelative();
+        gameObject.transform.DOScale(new Vector3(scaleXY, scaleXY, 0f), 0.3f).SetEase(Ease.InOutQuint).SetLoops(2, LoopType.Yoyo).SetRelative();
 
         Invoke("DestroyCoin", 1f);
     }

@@ -21,12 +21,12 @@ public class GuardianControl : MonoBehaviour {
     void OnDisable()
     {
         CancelInvoke();
-        StopCoroutine(AttackCondition());
+        StopCoroutine("AttackCondition");
     }
 
     void AttackMotionRepeat()
     {
-        StartCoroutine(AttackCondition());
+        StartCoroutine("AttackCondition");
     }
 
     IEnumerator AttackCondition()

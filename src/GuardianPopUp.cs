@@ -24,7 +24,7 @@ public class GuardianPopUp : MonoBehaviour
     void OnEnable()
     {
         guardianManagerScript = GameObject.Find("GuardianManager").GetComponent<GuardianManager>();
-        guardianAmount = 5;
+        guardianAmount = 7;
         guardianListObject = GameObject.FindGameObjectsWithTag("guardian_list");
     }
 
@@ -75,7 +75,7 @@ public class GuardianPopUp : MonoBehaviour
         bool isLoop = true;
         while (isLoop)
         {
-            int randomInt = Random.Range(1, 6);
+            int randomInt = Random.Range(1, guardianAmount + 1);
             Debug.Log("Random Guardian Num : " + randomInt);
 
             if (guardianManagerScript.guardianNowNum[randomInt - 1] < guardianManagerScript.guardianMaxNum[randomInt - 1])

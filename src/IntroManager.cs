@@ -30,11 +30,11 @@ public class IntroManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The handler is added on every call, so pressing login twice makes OnAutoConnect run twice
-    /// and start loading twice.
+    /// The handler is added once however often login is pressed, and removed when this object goes.
     /// </summary>
     public void LoginAction()
     {
+            GooglePlayConnection.ActionConnectionResultReceived -= OnAutoConnect;
             GooglePlayConnection.ActionConnectionResultReceived += OnAutoConnect;
             GooglePlayConnection.Instance.Connect();
             UM_GameServiceManager.Instance.Connect();
@@ -56,6 +56,11 @@ public class IntroManager : MonoBehaviour
             loginFailMsg.SetActive(true);
             CoroutineStart();
         }
+    }
+
+    void OnDestroy()
+    {
+        GooglePlayConnection.ActionConnectionResultReceived -= OnAutoConnect;
     }
 
     public void CoroutineStart()

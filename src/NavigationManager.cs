@@ -681,9 +681,9 @@ public class NavigationManager : MonoBehaviour {
 
 
 
-		// With "#,###", zero formats as an empty string, so a zero balance shows a blank label;
+		// With "#,##0", zero formats as "0", so a zero balance shows 0;
 		// 1234567 shows as "1,234,567".
-		return string.Format("{0:#,###}", number);
+		return string.Format("{0:#,##0}", number);
 
 	}
 
@@ -1590,9 +1590,9 @@ public class NavigationManager : MonoBehaviour {
 
 
 
-		// TutorialStep2 also writes TutorialVillage = 1, so closing all popups marks the village
-		// tutorial as finished even if it was never shown.
-		TutorialStep2 ();
+		// TutorialStep2 also writes TutorialVillage = 1, so only a tutorial on screen is closed and
+		// marked as finished; one not yet shown still shows.
+		if (tutorialObject.activeSelf) TutorialStep2 ();
 
 
 

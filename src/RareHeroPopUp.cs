@@ -252,8 +252,8 @@ public class RareHeroPopUp : MonoBehaviour {
 		mentLackStone.SetActive (false);
 		mentLackStone.SetActive (true);
 		
-		// If tapped again within 2 seconds, the earlier Invoke still fires and hides the newer
-		// message early.
+		// A tap within 2 seconds cancels the earlier hide, so the newer message stays its 2 seconds.
+		CancelInvoke ("HideMentLackStone");
 		Invoke ("HideMentLackStone", 2.0f);
 	}
 	void HideMentLackStone()

@@ -22,6 +22,8 @@ public class RewardRuby : MonoBehaviour {
 	}
 
 	void OnMouseDown () {
+		// A tap while the reward is on its way does nothing, so the ruby pays and flies off once.
+		if (IsInvoking("RewardAction")) return;
 		
 		transform.DOLocalMove(new Vector3(4.0F, 3.1F, 0), 0.7F).SetRelative().SetEase(Ease.InOutQuad);
 		

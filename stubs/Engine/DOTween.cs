@@ -97,8 +97,18 @@ namespace DG.Tweening
 		{
 			int n = 0;
 			foreach (Tween tw in running)
-				if (!tw.killed && (Equals(tw.id, targetOrId) || ReferenceEquals(tw.target, targetOrId))) { tw.killed = true; n++; }
+				if (tw.Running(targetOrId)) { tw.killed = true; n++; }
 			return n;
+		}
+
+		internal static bool AnyRunning(object targetOrId)
+		{
+			return running.Exists(tw => tw.Running(targetOrId));
+		}
+
+		bool Running(object targetOrId)
+		{
+			return !killed && (Equals(id, targetOrId) || ReferenceEquals(target, targetOrId));
 		}
 	}
 
@@ -111,6 +121,11 @@ namespace DG.Tweening
 		public static int Kill(object targetOrId, bool complete = false)
 		{
 			return Tween.KillAll(targetOrId);
+		}
+
+		public static bool IsTweening(object targetOrId)
+		{
+			return Tween.AnyRunning(targetOrId);
 		}
 	}
 

@@ -215,7 +215,7 @@ public class HeroTests
 		// A hero touching the right wall is pushed back inside.
 		heroes[0].transform.position = new Vector3(2.6f, 0, 0);
 		Run("wait 1");
-		Assert.True(heroes[0].transform.position.x < 2.3f);
+		Assert.InRange(heroes[0].transform.position.x, 1.8f, 2.3f);
 		Assert.Equal(new Vector3(0, 2.4f, 0), GameObject.Find("Wall_top").transform.position);
 		Assert.Equal(new Vector3(-2.8f, 0, 0), GameObject.Find("Wall_left").transform.position);
 	}

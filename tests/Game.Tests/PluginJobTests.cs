@@ -17,6 +17,7 @@ public class PluginJobTests
 		Assert.Contains("Connected!", Run("click IntroManager LoginAction"));
 		Run("wait 1");
 		Assert.Equal("Village", Run("scene"));
+		Assert.Null(GooglePlayConnection.ActionConnectionResultReceived);
 
 		Start();
 		GooglePlayConnection.TestFail = true;

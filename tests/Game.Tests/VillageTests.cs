@@ -16,7 +16,7 @@ public class VillageTests
 		NavigationManager nav = Get<NavigationManager>("NavigationManager");
 		Assert.Equal("1,234,567", nav.goldLabel.text);
 		Assert.Equal("4,000", nav.rubyLabel2.text);
-		Assert.Equal("", nav.stoneLabel.text);
+		Assert.Equal("0", nav.stoneLabel.text);
 		CoinManager.Instance.AddStones(2500);
 		Run("wait 0.1");
 		Assert.Equal("2,500", nav.stoneLabel.text);
@@ -167,7 +167,7 @@ public class VillageTests
 		Run("click Pop_Guardian ClickCallButton");
 		Assert.Equal("3800", Pref("SavedRuby"));
 		int called = 0, sum = 0;
-		for (int n = 1; n <= 5; n++)
+		for (int n = 1; n <= 7; n++)
 		{
 			int level = int.Parse(Pref("guardian_" + n));
 			sum += level;
@@ -193,12 +193,20 @@ public class VillageTests
 		Run("click NavigationManager GuardianPopOpen");
 		Run("click Pop_Guardian PurchaseCheckPopupOpen");
 		Assert.False(Active("messageGuardian"));
+		// With 1 to 5 at max, the call goes to 6 or 7; with all seven at max, there is none.
 		Village("guardian_1", "3", "guardian_2", "3", "guardian_3", "3", "guardian_4", "3", "guardian_5", "3");
 		Run("click NavigationManager GuardianPopOpen");
 		Run("click Pop_Guardian PurchaseCheckPopupOpen");
-		Assert.False(Active("messageGuardian"));
+		Assert.True(Active("messageGuardian"));
+		Run("click Pop_Guardian ClickCallButton");
+		Assert.Equal(1, int.Parse(Pref("guardian_6")) + int.Parse(Pref("guardian_7")));
 		Assert.True(Get<GuardianListItem>("guardianList_4").maxLevelInfo.activeSelf);
 		Assert.Equal(15, HeroInfoManager.Instance.guardianNowNum_4);
+		Village("guardian_1", "3", "guardian_2", "3", "guardian_3", "3", "guardian_4", "3", "guardian_5", "3", "guardian_6", "3",
+			"guardian_7", "3");
+		Run("click NavigationManager GuardianPopOpen");
+		Run("click Pop_Guardian PurchaseCheckPopupOpen");
+		Assert.False(Active("messageGuardian"));
 	}
 
 	[Fact]
