@@ -573,11 +573,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in EngineHost.cos) if (ReferenceEquals(c.mb, this) && c.name == methodName) c.done = true;
 		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineHost.cos) if (ReferenceEquals(c.mb, this) && c.root == routine) c.done = true;
-		}
 	}
 
 	public sealed class Coroutine
