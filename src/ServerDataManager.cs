@@ -319,6 +319,7 @@ public class ServerDataManager : MonoBehaviour
                     Debug.Log("My NickName : " + myNickname);
 
                     nickNameGuideLabel.text = ScriptLocalization.Get("server_nickcheck_save");
+                    navigationManagerScript.resultPopType = "backup";
                     navigationManagerScript.SuccessSavePopOpen();
 
                     DataBackUpAction();

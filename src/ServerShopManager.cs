@@ -165,6 +165,10 @@ public class ServerShopManager : MonoBehaviour {
                 {
                     messageLabel.text = I2.Loc.ScriptLocalization.Get("coupon_sametype");
                 }
+                else if (!string.IsNullOrEmpty(couponSelectInfo.error))
+                {
+                    messageLabel.text = I2.Loc.ScriptLocalization.Get("server_result_fail");
+                }
                 else
                 {
                     messageLabel.text = I2.Loc.ScriptLocalization.Get("DailyCoupon_reward");
@@ -245,6 +249,10 @@ public class ServerShopManager : MonoBehaviour {
                 else if (www.text == "Key Error")
                 {
                     messageLabel.text = I2.Loc.ScriptLocalization.Get("server_result_nokey");
+                }
+                else if (!string.IsNullOrEmpty(www.error) || www.text.Split(';').Length < 2)
+                {
+                    messageLabel.text = I2.Loc.ScriptLocalization.Get("server_result_fail");
                 }
                 else
                 {

@@ -71,10 +71,13 @@ public class ServerTests : IDisposable
 		Run("wait 0.1");
 	}
 
+	// A restore asked for and cancelled first: the nickname's backup still only closes its result.
 	[Fact]
 	public void AFreeNicknameIsSavedAndBackedUp()
 	{
 		Village();
+		Run("click ServerDataManager DataRestoreButtonClick");
+		Run("click NavigationManager ServerCheckRestorePopClose");
 		Register("Bob");
 		Assert.Equal("Bob", Pref("pvpMyNickName"));
 		Assert.Equal(T("server_nickcheck_save"), Text("nickNameGuideLabel"));
@@ -82,6 +85,7 @@ public class ServerTests : IDisposable
 		Assert.Equal(T("server_result_insertok"), Text("resultPopUpMessage"));
 		Run("wait 3.1");
 		Assert.False(Active("successSavePop"));
+		Assert.False(EngineHost.QuitRequested);
 	}
 
 	[Fact]
@@ -247,6 +251,13 @@ public class ServerTests : IDisposable
 		Assert.Equal(stone + 520, Stones);
 		Coupon("dailyCouponInput", "ServerShopManager CouponInputAction", "longcouponcode01");
 		Assert.Equal(T("DailyCoupon_used"), Text("dailyCouponMessage"));
+		Assert.Equal(ruby + 4300, Rubys);
+		// The server down: both say so and grant nothing.
+		server.Dispose();
+		Coupon("dailyCouponInput", "ServerShopManager CouponInputAction", "DAY2");
+		Assert.Equal(T("server_result_fail"), Text("dailyCouponMessage"));
+		Coupon("dailyCouponInput", "ServerShopManager CouponInputAction", "longcouponcode02");
+		Assert.Equal(T("server_result_fail"), Text("dailyCouponMessage"));
 		Assert.Equal(ruby + 4300, Rubys);
 	}
 
