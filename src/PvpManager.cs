@@ -127,8 +127,10 @@ public class PvpManager : MonoBehaviour
 	public void AutoPvpPlayOn ()
 	{
 		SoundManager.Instance.PlaySound (SoundManager.Instance.hitButton);
-		// Turning auto play off cancels a pending GoToBattle or GoToBattleForRuby call.
-		CancelInvoke ();
+		// Turning auto play off cancels a pending GoToBattle or GoToBattleForRuby call, not a match
+		// already paid for and loading.
+		CancelInvoke ("GoToBattle");
+		CancelInvoke ("GoToBattleForRuby");
 		HeroInfoManager.Instance.pvpAutoPlay = "off";
 		autoPlayBtOff.SetActive (true);
 		autoPlayBtOn.SetActive (false);

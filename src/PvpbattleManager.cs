@@ -167,8 +167,8 @@ public class PvpBattleManager : MonoBehaviour
 		FireCountLabelRefresh ();
 		
 		if (dracarysInfiniteCheck == 0) {
-			// The button opens with one charge in stock or when fireCharge is exactly 5; otherwise
-			// the ad button is shown.
+			// The button opens with one charge in stock or when fireCharge is exactly 5 (an ad refill
+			// not yet used); otherwise the ad button is shown.
 			if (HeroInfoManager.Instance.fireCount >= 1 || HeroInfoManager.Instance.fireCharge == 5) {
 				fireButton.SetActive (true);
 				needAdButton.SetActive (false);
@@ -212,6 +212,7 @@ public class PvpBattleManager : MonoBehaviour
 		// one.
 		if (dracarysInfiniteCheck == 0) {
 			HeroInfoManager.Instance.fireCount = HeroInfoManager.Instance.fireCount - 1;
+			HeroInfoManager.Instance.fireCharge = 0;
 			fireReduceLabel.text = HeroInfoManager.Instance.fireCount.ToString ();
 			fireCountLabel.text = HeroInfoManager.Instance.fireCount.ToString ();
 			HeroInfoManager.Instance.fireCountReduce = 1;

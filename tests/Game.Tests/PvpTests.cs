@@ -103,6 +103,8 @@ public class PvpTests : IDisposable
 		Assert.Equal("Pvp", Run("scene"));
 		Run("click PvpManager GoToBattleForRuby");
 		Assert.Equal("10000", Pref("SavedGold"));
+		// Auto play switched off while the paid match loads does not stop it.
+		Run("click PvpManager AutoPvpPlayOn");
 		Run("wait 2.1");
 		Assert.Equal("PvpBattle", Run("scene"));
 		PlayToLounge();
@@ -122,6 +124,13 @@ public class PvpTests : IDisposable
 		Assert.Equal(1, Info.fireCountReduce);
 		Run("wait 1.1");
 		for (int i = 1; i <= 10; i++) Assert.True(Get<tk2dUIProgressBar>("opphero" + i).Value < 0.95f);
+		// The five charges of an ad, all spent: the next match offers the ad again.
+		Info.fireCharge = 5;
+		Info.fireCount = 1;
+		Run("click PvpBattleManager DracarysRun");
+		Run("click PvpBattleManager DracarysButton");
+		Assert.False(Active("fireButton"));
+		Assert.True(Active("needAdButton"));
 	}
 
 	[Fact]
